@@ -1,0 +1,329 @@
+using Stores;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Scene-level collector for Facebook analytics events; fields for each event are queued on
+/// SdkManager with AddMassage and flushed by SendMessages under the same event name.
+/// </summary>
+public class FacebookEvent : MonoBehaviour
+{
+    public static FacebookEvent instance = null;
+    private bool isStartCounting = false;
+    private bool evaluateCd = false;       //评分被拒绝倒计时
+    public bool EvaluateCd
+    {
+        get { return evaluateCd; }
+    }
+    private bool startCounting = false;    //是否开始计时
+    private int levelStartNumber = 0;      //关卡开始次数
+    private float passLevelTimer = 0.0f;   //关卡时间
+    public float PassLevelTimer
+    {
+        get { return passLevelTimer; }
+    }
+
+    void Awake()
+    {
+        // First instance wins; a later copy stays alive but is never reachable through instance.
+        if (instance == null)
+        {
+            instance = this;
+        }
+    }
+
+    void Start()
+    {
+        InitInstallTIme();
+    }
+    /// <summary>
+    /// 添加关卡开始次数
+    /// </summary>
+    public void AddlevelStartNumber()
+    {
+        levelStartNumber += 1;
+    }
+    /// <summary>
+    /// 评分倒计时
+    /// </summary>
+    public IEnumerator EvaluateCdTimer()
+    {
+        evaluateCd = true;
+        float evaluateCdTime = 0;
+        // Ends after 300 seconds of scaled frame time, or earlier once the player has evaluated;
+        // while Time.timeScale is 0 the count does not advance.
+        while (evaluateCdTime < 300f && !SaveData._instance.player.IsEvaluate)
+        {
+            evaluateCdTime += Time.deltaTime;
+            yield return null;
+        }
+
+        evaluateCd = false;
+    }
+
+    /// <summary>
+    /// 开始计时关卡时间
+    /// </summary>
+    public void StartPassleveltime()
+    {
+        // Started by string name so the string StopCoroutine can find it; restarting resets the
+        // timer instead of running two counters at once.
+        StopCoroutine("TimeKeeping");
+        StartCoroutine("TimeKeeping");
+    }
+    /// <summary>
+    /// 关卡事件结束
+    /// </summary>
+    public void EndPassLebelTiem()
+    {
+        // Only clears the flag; the running TimeKeeping sees it on its next frame and truncates
+        // the timer, so read PassLevelTimer after that frame for a whole-second value.
+        startCounting = false;
+        levelStartNumber = 0;
+    }
+    /// <summary>
+    /// 时间计时器
+    /// </summary>
+    public IEnumerator TimeKeeping()
+    {
+        passLevelTimer = 0.0f;
+        startCounting = true;
+        while (startCounting)
+        {
+            passLevelTimer += Time.deltaTime;
+            yield return null;
+        }
+        // Drops the fraction, e.g. 42.87 seconds becomes 42.
+        passLevelTimer = (int)PassLevelTimer;
+    }
+    /// <summary>
+    /// 记录安装时间
+    /// </summary>
+    private void InitInstallTIme()
+    {
+        // MinValue marks a first launch, so this block runs once per save and later launches keep
+        // the original install time.
+        if (SaveData._instance.player.InstallTime == DateTime.MinValue)
+        {
+            if (SaveData._instance.player.Level == 1)
+            {
+                // Vibration is switched on by default only for a fresh player still on level 1.
+                SaveData._instance.player.IsVibration = true;
+            }
+            SaveData._instance.player.InstallTime = DateTime.Now;
+            // Persist immediately so the install time survives a crash before any other save.
+            SaveData._instance._SetData();
+        }
+    }
+
+    /// <summary>
+    /// 网络状态
+    /// </summary>
+    /// <param name="eventName">事件名</param>
+    private void NetWorkState(string eventName)
+    {
+        if (Universal.IsNetwork())
+        {
+            SdkManager.instance.AddMassage(eventName, "NetWork", true.ToString());
+        }
+        else
+        {
+            SdkManager.instance.AddMassage(eventName, "NetWork", false.ToString());
+        }
+    }
+    /// <summary>
+    /// 用户状态
+    /// </summary>
+    private void UserState(string eventName)
+    {
+        if (Universal.IsOldInstall())
+        {
+            // Old installs report 0 and new installs report 1, the reverse of the usual true/false
+            // order.
+            SdkManager.instance.AddMassage(eventName, "User", 0.ToString());
+        }
+        else
+        {
+            SdkManager.instance.AddMassage(eventName, "User", 1.ToString());
+        }
+    }
+    /// <summary>
+    /// 视频状态
+    /// </summary>
+    private void VideoState(string eventName)
+    {
+        SdkManager.instance.AddMassage(eventName, "IsVideo", AdsManager.instance.IsVideoReady().ToString());
+    }
+    /// <summary>
+    /// 插屏广告状态
+    /// </summary>
+    private void InterstitialState(string eventName)
+    {
+        SdkManager.instance.AddMassage(eventName, "IsInterstitial", AdsManager.instance.IsInterstitialReady().ToString());
+    }
+
+    /// <summary>
+    /// 广告状态
+    /// </summary>
+    public void AdsState(string eventName)
+    {
+        // Only the continue screen depends on a rewarded video; every other event reports
+        // interstitial readiness.
+        if (eventName == "GameContiune")
+        {
+            SdkManager.instance.AddMassage(eventName, "IsAds", AdsManager.instance.IsVideoReady().ToString());
+        }
+        else
+        {
+            SdkManager.instance.AddMassage(eventName, "IsAds", AdsManager.instance.IsInterstitialReady().ToString());
+        }
+    }
+
+    /// <summary>
+    /// 关卡统计
+    /// </summary>
+    public void LevelStatistic(string IsVictoy)
+    {
+        string eventName = "LevelStatistic";
+        UserState(eventName);
+        SdkManager.instance.AddMassage(eventName, "LevelID", GameManager.instance.Level);
+        SdkManager.instance.AddMassage(eventName, "LevelVictory", IsVictoy);
+        // The level time is sent as the event's value, so call this after EndPassLebelTiem has let
+        // the timer stop.
+        SdkManager.instance.SendMessages(eventName, PassLevelTimer);
+    }
+    /// <summary>
+    /// 点击继续按钮
+    /// </summary>
+    public void ContinueButton()
+    {
+        SdkManager.instance.SendMessages("ContinueButton");
+    }
+    /// <summary>
+    /// 点击商店按钮
+    /// </summary>
+    public void ShopButton()
+    {
+        SdkManager.instance.SendMessages("ShopButton");
+    }
+    /// <summary>
+    /// 使用皮肤
+    /// </summary>
+    public void SkinUse(string id)
+    {
+        SdkManager.instance.AddMassage("SkinUse", "ChangeSkin", id);
+        SdkManager.instance.SendMessages("SkinUse");
+    }
+    /// <summary>
+    /// 去广告购买点击数
+    /// </summary>
+    public void NoAds()
+    {
+        SdkManager.instance.SendMessages("NoAds");
+    }
+    /// <summary>
+    /// 点击Start按钮事件
+    /// </summary>
+    public void ClickStart()
+    {
+        SdkManager.instance.SendMessages("ClickStart");
+    }
+    /// <summary>
+    /// 点击重来按钮事件
+    /// </summary>
+    public void ClickRestart()
+    {
+        SdkManager.instance.SendMessages("ClickRestart");
+    }
+    /// <summary>
+    /// 红点提示统计
+    /// </summary>
+    public void SkinRedButtonShow()
+    {
+        SdkManager.instance.SendMessages("Skin_RedButton_Show");
+    }
+    /// <summary>
+    /// 页面跳转冷知识
+    /// </summary>
+    public void ClickNoThanks()
+    {
+        SdkManager.instance.SendMessages("ClickNoThanks");
+    }
+    /// <summary>
+    /// 右上角广告按钮显示统计
+    /// </summary>
+    public void Interface(string eventName)
+    {
+        SdkManager.instance.AddMassage(eventName, "LevelID", GameManager.instance.Level);
+        NetWorkState(eventName);
+        AdsState(eventName);
+        UserState(eventName);
+    }
+
+
+    /// <summary>
+    /// 游戏返回主页
+    /// </summary>
+    public void GameBack()
+    {
+        SdkManager.instance.AddMassage("GameBack", "LevelID", GameManager.instance.Level);
+        SdkManager.instance.SendMessages("GameBack", 0f);
+    }
+    /// <summary>
+    /// 新玩家广告播放
+    /// </summary>
+    public void UserVideoStart()
+    {
+        if (!Universal.IsOldInstall())
+        {
+            SdkManager.instance.SendMessages("new_video_Start");
+        }
+        else
+        {
+            SdkManager.instance.SendMessages("old_video_Start");
+        }
+    }
+    /// <summary>
+    /// 新玩家广告播放完成
+    /// </summary>
+    public void UserVideoEnd()
+    {
+        if (!Universal.IsOldInstall())
+        {
+            SdkManager.instance.SendMessages("new_video_end");
+        }
+        else
+        {
+            SdkManager.instance.SendMessages("old_video_end");
+        }
+    }
+    /// <summary>
+    /// 新老玩家的插屏广告统计
+    /// </summary>
+    public void UserInterstital()
+    {
+        if (!Universal.IsOldInstall())
+        {
+            SdkManager.instance.AddMassage("new_interstitial", "network", Universal.IsNetwork().ToString());
+            SdkManager.instance.SendMessages("new_interstitial", 0f);
+        }
+        else
+        {
+            SdkManager.instance.AddMassage("old_interstitial", "network", Universal.IsNetwork().ToString());
+            SdkManager.instance.SendMessages("old_interstitial", 0f);
+        }
+    }
+
+
+    /// <summary>
+    /// 新老玩家的游戏网络统计
+    /// </summary>
+    public void GameNetwork()
+    {
+
+        SdkManager.instance.AddMassage("network", "network", Universal.IsNetwork().ToString());
+        SdkManager.instance.SendMessages("network", 0f);
+    }
+}

@@ -1,0 +1,9 @@
+#if UNITY_ANDROID
+
+namespace GooglePlayGames
+{
+    using System;
+
+    internal delegate void ReportProgress(string id, double progress, Action<bool> callback);
+}
+#endif

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Tracks one ball skin's unlock progress for its table UnlockType.
+/// </summary>
+public class SkinObserver : Observer
+{
+    Dictionary<string, string> ballTableData;
+    public SkinObserver(string _type,string skinId)
+    {
+        type = _type;
+        SkinAchievement.GetInstance().AddObserver(this);
+        ballTableData = GameData.getRecord("Ball", skinId);
+    }
+
+    public override void onNotify(string type)
+    {
+        if (ballTableData["UnlockType"] == type)
+        {
+            // The save must already have a BallSkin entry for this ID, or the lookup throws.
+            Dictionary<string, string> SkinData = SaveData._instance.player.BallSkin[int.Parse(ballTableData["ID"])];
+            if (SkinData["whetherUnlock"] == "False")
+            {
+                UnlockProgess(type, SkinData);
+            }
+
+        }
+        // Saves on every notification, even when nothing changed.
+        SaveData._instance._SetData();
+    }
+
+    private void UnlockProgess(string type,Dictionary<string,string> skinData)
+    {
+        switch (type)
+        {
+            case "Break Blocks":
+                BreakBlocksProgess(skinData);
+                break;
+            case "High Score":
+                HighScoreProgess(skinData);
+                break;
+            case "Start Game":
+                StatrGameProgess(skinData);
+                break;
+            case "Continue":
+                ContinueProgess(skinData);
+                break;
+            case "Continuous Login":
+                ContinuousLandingJudgment(skinData);
+                break;
+            case "No Ads":
+                NoAdsProgess(skinData);
+                break;
+            default:break;
+
+
+        }
+    }
+    private void BreakBlocksProgess(Dictionary<string, string> data)
+    {
+        data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
+        // Unlocks once progress reaches UnlockNum, e.g. 9 breaks + 1 = 10 ≥ 10 sets whetherUnlock
+        // and New to "True".
+        if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
+        {
+            data["whetherUnlock"] = "True";
+            data["New"] = "True";
+        }
+    }
+    private string AddProgress(string data)
+    {
+        int Lenght = 0;
+        Lenght = int.Parse(data) + 1;
+        return Lenght.ToString();
+    }
+    private void HighScoreProgess(Dictionary<string, string> data)
+    {
+        // HighScore is a long, so int.Parse of it throws once it passes int.MaxValue.
+        data["UnlockProgress"] = SaveData._instance.player.HighScore.ToString();
+        if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
+        {
+            data["whetherUnlock"] = "True";
+            data["New"] = "True";
+        }
+    }
+    private void StatrGameProgess(Dictionary<string, string> data)
+    {
+        data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
+        if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
+        {
+            data["whetherUnlock"] = "True";
+            data["New"] = "True";
+        }
+    }
+    private void ContinueProgess(Dictionary<string, string> data)
+    {
+        data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
+        if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
+        {
+            data["whetherUnlock"] = "True";
+            data["New"] = "True";
+        }
+    }
+    private void ContinuousLoginProgess(Dictionary<string, string> data)
+    {
+        data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
+        if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
+        {
+            data["whetherUnlock"] = "True";
+            data["New"] = "True";
+        }
+    }
+
+    private void ContinuousLandingJudgment(Dictionary<string, string> data)
+    {
+       
+
+        DateTime time = DateTime.Now;
+
+        // First login: LoginTime is set to next midnight when unset, and the streak becomes 1.
+        if(data["UnlockProgress"]=="0")
+        {
+           
+            // targetTime is today's midnight, so AddDays(1) gives the start of tomorrow.
+            DateTime targetTime = new DateTime(time.Year, time.Month, time.Day);
+            if (SaveData._instance.player.LoginTime == DateTime.MinValue)
+            {
+                SaveData._instance.player.LoginTime = targetTime.AddDays(1);
+            }
+            ContinuousLoginProgess(data);
+        }
+        else
+        {
+            // after < 0 means the login window has not opened; before ≥ 0 means the window has
+            // closed and the streak restarts at 1.
+            int after = time.CompareTo(SaveData._instance.player.LoginTime);
+            int before = time.CompareTo(SaveData._instance.player.LoginTime.AddDays(1));
+            if (after < 0)
+            {
+                //登录太早，不改变连登计数
+                return;
+            }
+            else if (before >= 0)
+            {
+                //超过24小时，重置连登数
+                data["UnlockProgress"] = "1";
+            }
+            else
+            {
+                if(after > 0 && before < 0)
+                {
+                    //正常连登，增加连登数，改变登出时间
+                    ContinuousLoginProgess(data);
+                    // OneLogin limits the window shift to once per session, so later notifications
+                    // in the same session do not advance it again.
+                    if (GameManager.instance.OneLogin)
+                    {
+                        AddLoginTime();
+                        GameManager.instance.OneLogin = false;
+                    }
+                }
+            }
+        }
+    }
+
+    private void AddLoginTime()
+    {
+        SaveData._instance.player.LoginTime = SaveData._instance.player.LoginTime.AddDays(1);
+    }
+
+    private void NoAdsProgess(Dictionary<string, string> data)
+    {
+        data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
+        if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
+        {
+            data["whetherUnlock"] = "True";
+            data["New"] = "True";
+        }
+    }
+}
