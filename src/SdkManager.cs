@@ -48,7 +48,7 @@ public class SdkManager : MonoBehaviour
     /// <summary>
     /// data must be [key, value] with a string key; a repeated key overwrites the older value.
     /// </summary>
-    public void AddMassage(string _eventName,object[] data)
+    public void AddMassage(string _eventName,params object[] data)
     {
         if (!statisticsDic.ContainsKey(_eventName))
         {

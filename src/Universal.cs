@@ -14,7 +14,7 @@ public static class Universal
 	/// </summary>
 	/// <returns>The color.</returns>
 	/// <param name="ColorRGBA">Color RGBA.</param>
-	public static Color ChangeColor(float[] ColorRGBA)
+	public static Color ChangeColor(params float[] ColorRGBA)
 	{
 		// Takes 0–255 components and scales them to Unity's 0–1 range, e.g. {255, 128, 0, 255}
 		// gives (1, 0.502, 0, 1). Needs at least four elements or it throws
