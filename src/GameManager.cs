@@ -1,0 +1,194 @@
+using System.Collections;
+using UnityEngine;
+
+// Runs a game: level start, score, victory, restart and pause.
+public class GameManager : MonoBehaviour
+{
+    public static GameManager instance = null;
+
+    // Static so these happen once per run, not once per Game scene load.
+    static bool firstStart = true;
+    static bool oneLogin = true;
+
+    public bool IsInvincible;
+    public bool IsBallShoot;
+    public bool GameStart;
+    public long Score;
+    public int Level;
+    public int DestroyObstaclesNumber;
+
+    // True while a level is being played; a won level is not reported as lost.
+    bool levelRunning;
+
+    // True until SkinObserver has moved the login window once in this run.
+    public bool OneLogin
+    {
+        get { return oneLogin; }
+        set { oneLogin = value; }
+    }
+
+    void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+        Level = SaveData._instance.player.Level;
+    }
+
+    void Start()
+    {
+        if (firstStart)
+        {
+            firstStart = false;
+            // A second call would register every skin observer again.
+            SkinAchievement.GetInstance().InitSkinAchievement();
+            SkinAchievement.GetInstance().SedMsg("Continuous Login");
+            FacebookEvent.instance.GameNetwork();
+            GameAnalyticsEvent.instance.GameNetwork();
+        }
+        BeginLevel();
+        StartLevelTimer();
+    }
+
+    void Update()
+    {
+        // EventManager only queues; the events run here.
+        EventManager.Instance().Update();
+    }
+
+    // Shows the level's model and lets the player shoot.
+    void BeginLevel()
+    {
+        LevelManager.instance.ShowLevel(Level);
+        IsBallShoot = true;
+        GameStart = true;
+        levelRunning = true;
+        UIHandler.instance.ResetUI();
+        SkinAchievement.GetInstance().SedMsg("Start Game");
+    }
+
+    void StartLevelTimer()
+    {
+        FacebookEvent.instance.StartPassleveltime();
+        FacebookEvent.instance.AddlevelStartNumber();
+    }
+
+    public void AdddestroyObstaclesNumber()
+    {
+        DestroyObstaclesNumber++;
+        SkinAchievement.GetInstance().SedMsg("Break Blocks");
+    }
+
+    public void AddScore()
+    {
+        Score++;
+    }
+
+    public void GameVictory()
+    {
+        if (DestroyObstaclesNumber >= LevelManager.instance.VictoryCondtions)
+        {
+            IsBallShoot = false;
+            levelRunning = false;
+            FacebookEvent.instance.EndPassLebelTiem();
+            StartCoroutine(SendLevelStatistic("True"));
+            UIHandler.instance.GameVictory();
+        }
+    }
+
+    // The level timer is truncated on the frame after EndPassLebelTiem, so wait that frame.
+    IEnumerator SendLevelStatistic(string isVictory)
+    {
+        yield return null;
+        FacebookEvent.instance.LevelStatistic(isVictory);
+    }
+
+    // Reports the lost level, then starts the timer of the new one; starting it earlier
+    // would reset the time before it was sent.
+    IEnumerator SendLossThenStartTimer()
+    {
+        yield return null;
+        FacebookEvent.instance.LevelStatistic("False");
+        StartLevelTimer();
+    }
+
+    // Saves the score if it is a new best and returns the best score.
+    public long WhetherHighScore()
+    {
+        Player player = SaveData._instance.player;
+        if (Score > player.HighScore)
+        {
+            player.HighScore = Score;
+            SaveData._instance._SetData();
+            SkinAchievement.GetInstance().SedMsg("High Score");
+        }
+        return player.HighScore;
+    }
+
+    public void Pause()
+    {
+        Time.timeScale = 0;
+    }
+
+    public void Play()
+    {
+        Time.timeScale = 1;
+    }
+
+    // Next level; the score is kept.
+    public void GameNext()
+    {
+        LevelManager.instance.CloseCurrentModel();
+        SaveLevel(Level + 1);
+        DestroyObstaclesNumber = 0;
+        BeginLevel();
+        StartLevelTimer();
+    }
+
+    // Restarts the current level after a loss.
+    public void GameOver()
+    {
+        bool lost = levelRunning;
+        if (lost)
+        {
+            FacebookEvent.instance.EndPassLebelTiem();
+        }
+        Score = 0;
+        DestroyObstaclesNumber = 0;
+        BallManager.instance.ShowBallPosition();
+        Play();
+        // ShowLevel in BeginLevel re-arms the model.
+        BeginLevel();
+        if (lost)
+        {
+            StartCoroutine(SendLossThenStartTimer());
+        }
+        else
+        {
+            StartLevelTimer();
+        }
+    }
+
+    // Debug panel
+    public void SetDestroyObstaclesNumber(int number)
+    {
+        DestroyObstaclesNumber = number;
+        UIHandler.instance.ShowCurrentProgressOrLevelNumber(DestroyObstaclesNumber, LevelManager.instance.VictoryCondtions);
+    }
+
+    public void SetLevel(int level)
+    {
+        SaveLevel(level);
+        DestroyObstaclesNumber = 0;
+        LevelManager.instance.ShowLevel(Level);
+        UIHandler.instance.ShowCurrentProgressOrLevelNumber(DestroyObstaclesNumber, LevelManager.instance.VictoryCondtions);
+    }
+
+    void SaveLevel(int level)
+    {
+        Level = level;
+        SaveData._instance.player.Level = level;
+        SaveData._instance._SetData();
+    }
+}
