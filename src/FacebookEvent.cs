@@ -171,7 +171,7 @@ public class FacebookEvent : MonoBehaviour
     {
         // Only the continue screen depends on a rewarded video; every other event reports
         // interstitial readiness.
-        if (eventName == "GameContiune")
+        if (eventName == "GameContinue")
         {
             SdkManager.instance.AddMassage(eventName, "IsAds", AdsManager.instance.IsVideoReady().ToString());
         }
@@ -260,6 +260,7 @@ public class FacebookEvent : MonoBehaviour
         NetWorkState(eventName);
         AdsState(eventName);
         UserState(eventName);
+        SdkManager.instance.SendMessages(eventName, 0f);
     }
 
 

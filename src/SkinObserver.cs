@@ -134,7 +134,7 @@ public class SkinObserver : Observer
         else
         {
             // after < 0 means the login window has not opened; before ≥ 0 means the window has
-            // closed and the streak restarts at 1.
+            // closed and the streak restarts at 1, with the window moved to tomorrow.
             int after = time.CompareTo(SaveData._instance.player.LoginTime);
             int before = time.CompareTo(SaveData._instance.player.LoginTime.AddDays(1));
             if (after < 0)
@@ -146,6 +146,7 @@ public class SkinObserver : Observer
             {
                 //超过24小时，重置连登数
                 data["UnlockProgress"] = "1";
+                SaveData._instance.player.LoginTime = new DateTime(time.Year, time.Month, time.Day).AddDays(1);
             }
             else
             {

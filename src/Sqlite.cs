@@ -99,8 +99,7 @@ public class Sqlite
 		query += " WHERE " + conditions[0];
 		for (int i = 1; i < conditions.Length; ++i)
 		{
-			// Extra conditions are joined with commas, which SQL treats differently from AND.
-			query += ", " + conditions[i];
+			query += " and " + conditions[i];
 		}
 		Debug.Log("update query:" + query);
 		return ExecuteQuery(query);
