@@ -10,17 +10,13 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Linear,
-        OutQuad,
-        OutBack
+        Linear
     }
 
     /// <summary>A tween or sequence. Top-level ones advance each tick; ones put in a sequence follow its time.</summary>
     public abstract class Tween
     {
         internal const double Eps = 1e-4;
-        internal Ease ease = Ease.Linear;
-        internal TweenCallback onComplete;
         internal bool alive = true, paused, completed;
         internal double elapsed, duration;
         internal Sequence parent;
@@ -41,25 +37,15 @@ namespace DG.Tweening
             completed = false;
         }
 
+        /// <summary>Linear, the only ease the game sets.</summary>
         internal float Eased(double time)
         {
-            float k = duration <= 0 ? 1f : (float)Math.Min(1.0, Math.Max(0.0, time / duration));
-            float u = k - 1f;
-            switch (ease)
-            {
-                case Ease.OutQuad:
-                    return 1f - u * u;
-                case Ease.OutBack:
-                    return 1f + 2.70158f * u * u * u + 1.70158f * u * u;
-                default:
-                    return k;
-            }
+            return duration <= 0 ? 1f : (float)Math.Min(1.0, Math.Max(0.0, time / duration));
         }
 
         internal void Complete()
         {
             completed = true;
-            onComplete?.Invoke();
         }
     }
 
@@ -81,7 +67,7 @@ namespace DG.Tweening
             if (this.duration <= 0f)
             {
                 Goto(0);           // a zero-duration tween applies its end value at once
-                completed = false; // and completes (OnComplete, kill) on the next tick
+                completed = false; // and completes (kill) on the next tick
             }
             TweenManager.Add(this);
         }
@@ -128,7 +114,6 @@ namespace DG.Tweening
         }
 
         private readonly List<Item> items = new List<Item>();
-        private double lastStart;
 
         internal Sequence()
         {
@@ -137,28 +122,19 @@ namespace DG.Tweening
 
         public Sequence Append(Tween t)
         {
-            lastStart = duration;
+            double start = duration;
             duration += t.duration;
-            return Insert(new Item { position = lastStart, tween = t });
-        }
-
-        /// <summary>At the start of the last appended item.</summary>
-        public Sequence Join(Tween t)
-        {
-            duration = Math.Max(duration, lastStart + t.duration);
-            return Insert(new Item { position = lastStart, tween = t });
+            return Insert(new Item { position = start, tween = t });
         }
 
         public Sequence AppendInterval(float interval)
         {
-            lastStart = duration;
             duration += Math.Max(0f, interval);
             return this;
         }
 
         public Sequence AppendCallback(TweenCallback callback)
         {
-            lastStart = duration;
             return Insert(new Item { position = duration, callback = callback });
         }
 
@@ -301,7 +277,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills every tween.</summary>
-        public static int Clear(bool destroy = false) => TweenManager.KillAll();
+        public static int Clear() => TweenManager.KillAll();
 
         public static int PauseAll() => SetPaused(true);
 
@@ -317,15 +293,9 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
+        /// <summary>Linear is the only ease, so there is nothing to set.</summary>
         public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            t.ease = ease;
-            return t;
-        }
-
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onComplete = action;
             return t;
         }
 
@@ -348,18 +318,6 @@ namespace DG.Tweening
             Vector3 s = endValue;
             return new Tweener(target, duration, () => s = target.localScale,
                 k => target.localScale = s + (endValue - s) * k, () => target.localScale = s);
-        }
-
-        public static Tweener DOScale(this Transform target, float endValue, float duration)
-        {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
-        }
-
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
-        {
-            Vector3 s = endValue;
-            return new Tweener(target, duration, () => s = target.localPosition,
-                k => target.localPosition = s + (endValue - s) * k, () => target.localPosition = s);
         }
     }
 }

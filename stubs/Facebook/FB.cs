@@ -27,7 +27,7 @@ namespace Facebook.Unity
 
         public static bool IsInitialized { get; private set; }
 
-        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
+        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
             Record("Init");
             IsInitialized = true;

@@ -10,16 +10,9 @@ namespace GoogleMobileAds.Api
         /// <summary>Every ad shown: "banner" (when it loads), "interstitial", "video". Cleared on reset.</summary>
         public static readonly List<string> Shown = new List<string>();
 
-        /// <summary>Every call: "Initialize ID", "Load video ID", "Destroy banner", ... Cleared on reset.</summary>
-        public static readonly List<string> Calls = new List<string>();
-
         static MobileAds()
         {
-            Engine.Resetting += () =>
-            {
-                Shown.Clear();
-                Calls.Clear();
-            };
+            Engine.Resetting += () => Shown.Clear();
         }
 
         public static void Initialize(string appId) => Record("Initialize " + appId);
@@ -29,7 +22,6 @@ namespace GoogleMobileAds.Api
         internal static void Record(string call)
         {
             Console.WriteLine("[Ads] " + call);
-            Calls.Add(call);
         }
     }
 
@@ -48,7 +40,6 @@ namespace GoogleMobileAds.Api
 
     public enum AdPosition
     {
-        Top,
         Bottom
     }
 

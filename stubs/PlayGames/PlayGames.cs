@@ -10,7 +10,7 @@ namespace GooglePlayGames
         /// <summary>Best score reported per leaderboard id. Cleared on reset.</summary>
         public static readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
 
-        /// <summary>Every call: "Activate", "Authenticate", "ReportScore BOARD SCORE", "ShowLeaderboardUI BOARD". Cleared on reset.</summary>
+        /// <summary>Every call: "Authenticate", "ReportScore BOARD SCORE", "ShowLeaderboardUI BOARD". Cleared on reset.</summary>
         public static readonly List<string> Calls = new List<string>();
 
         private static PlayGamesPlatform instance;
@@ -31,12 +31,6 @@ namespace GooglePlayGames
         }
 
         public static PlayGamesPlatform Instance => instance ?? (instance = new PlayGamesPlatform());
-
-        public static PlayGamesPlatform Activate()
-        {
-            Record("Activate");
-            return Instance;
-        }
 
         public bool IsAuthenticated() => authenticated;
 
@@ -80,9 +74,6 @@ namespace GooglePlayGames.BasicApi
 {
     public enum ResponseStatus
     {
-        Success = 1,
-        InternalError = -2,
-        NotAuthorized = -3
     }
 
     public interface IEvent

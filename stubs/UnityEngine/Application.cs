@@ -1,24 +1,20 @@
 // Stand-in for the Unity engine (UnityEngine): Application, PlayerPrefs, Resources, Debug, WWW and device info.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.IO.Compression;
-using System.Text;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor }
+    public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-    public enum SystemLanguage { ChineseSimplified, English, French, German, Japanese, Spanish, Unknown }
+    public enum SystemLanguage { English }
 
     // Every value is settable by the host.
     public static class Application
     {
-        public static List<string> OpenedUrls = new List<string>();
-
         public static RuntimePlatform platform { get; set; } = RuntimePlatform.WindowsEditor;
         public static string dataPath { get; set; } = Environment.CurrentDirectory;
         public static string streamingAssetsPath { get; set; } = Environment.CurrentDirectory;
@@ -30,29 +26,28 @@ namespace UnityEngine
         public static void OpenURL(string url)
         {
             Debug.Log("[url] " + url);
-            OpenedUrls.Add(url);
         }
     }
 
-    // Kept in memory, read from and written to <persistentDataPath>/PlayerPrefs.txt ("key<TAB>s|i<TAB>value", escaped).
+    // Kept in memory, read from and written to <persistentDataPath>/PlayerPrefs.txt ("key<TAB>s<TAB>value", escaped).
     public static class PlayerPrefs
     {
-        static Dictionary<string, object> prefs;
+        static Dictionary<string, string> prefs;
 
         static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
-        static Dictionary<string, object> Prefs
+        static Dictionary<string, string> Prefs
         {
             get
             {
                 if (prefs != null)
                     return prefs;
-                prefs = new Dictionary<string, object>();
+                prefs = new Dictionary<string, string>();
                 foreach (string line in File.Exists(FilePath) ? File.ReadAllLines(FilePath) : new string[0])
                 {
                     string[] p = line.Split('\t');
                     if (p.Length == 3)
-                        prefs[Uri.UnescapeDataString(p[0])] = p[1] == "i" ? (object)int.Parse(p[2], CultureInfo.InvariantCulture) : Uri.UnescapeDataString(p[2]);
+                        prefs[Uri.UnescapeDataString(p[0])] = Uri.UnescapeDataString(p[2]);
                 }
                 return prefs;
             }
@@ -60,16 +55,10 @@ namespace UnityEngine
 
         public static bool HasKey(string key) => Prefs.ContainsKey(key);
 
-        public static string GetString(string key, string defaultValue = "")
+        public static string GetString(string key)
         {
-            object value;
-            return Prefs.TryGetValue(key, out value) && value is string ? (string)value : defaultValue;
-        }
-
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            object value;
-            return Prefs.TryGetValue(key, out value) && value is int ? (int)value : defaultValue;
+            string value;
+            return Prefs.TryGetValue(key, out value) ? value : "";
         }
 
         public static void SetString(string key, string value)
@@ -78,20 +67,11 @@ namespace UnityEngine
             Save();
         }
 
-        public static void SetInt(string key, int value)
-        {
-            Prefs[key] = value;
-            Save();
-        }
-
         public static void Save()
         {
             List<string> lines = new List<string>();
-            foreach (KeyValuePair<string, object> kv in Prefs)
-            {
-                string value = kv.Value is int ? ((int)kv.Value).ToString(CultureInfo.InvariantCulture) : Uri.EscapeDataString((string)kv.Value);
-                lines.Add(Uri.EscapeDataString(kv.Key) + "\t" + (kv.Value is int ? "i" : "s") + "\t" + value);
-            }
+            foreach (KeyValuePair<string, string> kv in Prefs)
+                lines.Add(Uri.EscapeDataString(kv.Key) + "\ts\t" + Uri.EscapeDataString(kv.Value));
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(FilePath, lines);
         }
@@ -176,9 +156,8 @@ namespace UnityEngine
                 else
                     throw new NotSupportedException("Only file:// and jar:file:// URLs can be read here: " + url);
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                error = e.Message;
                 bytes = new byte[0];
             }
             isDone = true;
@@ -186,7 +165,5 @@ namespace UnityEngine
 
         public bool isDone { get; private set; }
         public byte[] bytes { get; private set; }
-        public string error { get; private set; }
-        public string text => Encoding.UTF8.GetString(bytes);
     }
 }

@@ -101,7 +101,6 @@ namespace UnityEngine
             PlayerPrefs.Forget();
             AndroidJavaObject.Calls.Clear();
             AudioSource.Played.Clear();
-            Application.OpenedUrls.Clear();
             if (Resetting != null)
                 foreach (Action handler in Resetting.GetInvocationList())
                     Guard(handler);

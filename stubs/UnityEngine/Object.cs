@@ -172,21 +172,10 @@ namespace UnityEngine
         }
     }
 
+    // Nothing disables a behaviour here.
     public class Behaviour : Component
     {
-        bool on = true;
-
-        public bool enabled
-        {
-            get { return on; }
-            set
-            {
-                if (on == value)
-                    return;
-                on = value;
-                Engine.Activate(new List<Component> { this });
-            }
-        }
+        public bool enabled => true;
     }
 
     public class MonoBehaviour : Behaviour

@@ -22,7 +22,6 @@ namespace UnityEngine
         public Transform transform { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Collider collider { get; internal set; }
     }
 
     public class Rigidbody : Component
@@ -51,7 +50,7 @@ namespace UnityEngine
                         && t <= maxDistance && (!found || t < hitInfo.distance))
                     {
                         found = true;
-                        hitInfo = new RaycastHit { transform = g.transform, point = origin + dir * t, distance = t, collider = col };
+                        hitInfo = new RaycastHit { transform = g.transform, point = origin + dir * t, distance = t };
                     }
                 }
             }

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public Material material { get; set; }
         public bool receiveShadows { get; set; } = true;
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
@@ -46,11 +45,7 @@ namespace UnityEngine
         // Clip names of the plays made while not muted.
         public static List<string> Played = new List<string>();
 
-        public AudioClip clip { get; set; }
         public bool mute { get; set; }
-        public float volume { get; set; } = 1f;
-
-        public void Play() => PlayOneShot(clip);
 
         public void PlayOneShot(AudioClip clip)
         {
@@ -67,8 +62,6 @@ namespace UnityEngine.Rendering
     public enum ShadowCastingMode
     {
         Off,
-        On,
-        TwoSided,
-        ShadowsOnly
+        On
     }
 }

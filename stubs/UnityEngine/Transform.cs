@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; }
-        public Transform parent { get { return parentTransform; } set { SetParent(value); } }
+        public Transform parent => parentTransform;
         public int childCount => children.Count;
 
         public Vector3 localEulerAngles
