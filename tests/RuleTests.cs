@@ -118,6 +118,23 @@ public class RuleTests
     }
 
     [Fact]
+    public void TextsComeInThePlayersLanguageElseInEnglish()
+    {
+        new Driver();
+        try
+        {
+            Application.systemLanguage = SystemLanguage.ChineseSimplified;
+            Assert.Equal("未解锁", Localization.GetInstance().GetLocalizationLangunge(17));
+            Application.systemLanguage = SystemLanguage.French;
+            Assert.Equal("Locked", Localization.GetInstance().GetLocalizationLangunge(17));
+        }
+        finally
+        {
+            Application.systemLanguage = SystemLanguage.English;
+        }
+    }
+
+    [Fact]
     public void SqliteInsertsUpdatesOnAllConditionsAndDeletes()
     {
         string path = Path.Combine(Path.GetTempPath(), "game-db-" + Guid.NewGuid().ToString("N") + ".db");
@@ -214,6 +231,19 @@ public class RuleTests
         Assert.Equal("1", Driver.Text("Settlement/CurrentScore"));
         Assert.Equal("Highest Score:2", Driver.Text("Settlement/HighestScore"));
         Assert.Equal(2, game.Save().HighScore);
+    }
+
+    [Fact]
+    public void TheModelEffectsAndBackgroundTakeTheChosenColourRow()
+    {
+        Driver game = new Driver();
+        game.Do("wait 0.1");
+        Dictionary<string, string> row = GameData.getRecords("Colors")[LevelManager.instance.RandomNum];
+        string[] block = row["BlockColor"].Split('|');
+        Color colour = new Color(float.Parse(block[0]) / 255, float.Parse(block[1]) / 255, float.Parse(block[2]) / 255);
+        Assert.Equal(colour, Resources.Load<Material>("Materials/Block").color);
+        Assert.Equal(colour, GameObject.Find("EffectsManager").transform.Find("BlockEffect").GetComponent<SpriteRenderer>().color);
+        Assert.Equal(row["BackGround"], GameObject.Find("Canvas/GameBG").GetComponent<UnityEngine.UI.Image>().sprite.name);
     }
 
     [Fact]

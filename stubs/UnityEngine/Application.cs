@@ -10,7 +10,7 @@ namespace UnityEngine
 
     public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
-    public enum SystemLanguage { English }
+    public enum SystemLanguage { ChineseSimplified, English, French }
 
     // Every value is settable by the host.
     public static class Application
