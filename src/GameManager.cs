@@ -91,26 +91,22 @@ public class GameManager : MonoBehaviour
         {
             IsBallShoot = false;
             levelRunning = false;
-            FacebookEvent.instance.EndPassLebelTiem();
-            StartCoroutine(SendLevelStatistic("True"));
+            StartCoroutine(EndLevel("True", false));
             UIHandler.instance.GameVictory();
         }
     }
 
-    // The level timer is truncated on the frame after EndPassLebelTiem, so wait that frame.
-    IEnumerator SendLevelStatistic(string isVictory)
+    // Stops the level timer and reports the level on the next frame, when the timer has been
+    // truncated; the next level's timer starts only after that, as starting it resets the time.
+    IEnumerator EndLevel(string isVictory, bool startNextTimer)
     {
+        FacebookEvent.instance.EndPassLebelTiem();
         yield return null;
         FacebookEvent.instance.LevelStatistic(isVictory);
-    }
-
-    // Reports the lost level, then starts the timer of the new one; starting it earlier
-    // would reset the time before it was sent.
-    IEnumerator SendLossThenStartTimer()
-    {
-        yield return null;
-        FacebookEvent.instance.LevelStatistic("False");
-        StartLevelTimer();
+        if (startNextTimer)
+        {
+            StartLevelTimer();
+        }
     }
 
     // Saves the score if it is a new best and returns the best score.
@@ -150,10 +146,6 @@ public class GameManager : MonoBehaviour
     public void GameOver()
     {
         bool lost = levelRunning;
-        if (lost)
-        {
-            FacebookEvent.instance.EndPassLebelTiem();
-        }
         Score = 0;
         DestroyObstaclesNumber = 0;
         BallManager.instance.ShowBallPosition();
@@ -162,7 +154,7 @@ public class GameManager : MonoBehaviour
         BeginLevel();
         if (lost)
         {
-            StartCoroutine(SendLossThenStartTimer());
+            StartCoroutine(EndLevel("False", true));
         }
         else
         {
