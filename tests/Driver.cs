@@ -85,4 +85,12 @@ public class Driver
         HostGame.Wait(0.5f);
         ShootAt("Model");
     }
+
+    // Offline there is no continue offer: a loss goes straight to the settlement screen.
+    public void LoseToSettlement()
+    {
+        Do("offline");
+        Lose();
+        Do("wait 0.5");
+    }
 }

@@ -49,9 +49,7 @@ public class JobTests
     public void LosingOfflineSettlesAndOnlineOffersAContinueFor5Seconds()
     {
         Driver game = new Driver();
-        game.Do("offline");
-        game.Lose();
-        game.Do("wait 0.5");
+        game.LoseToSettlement();
         string screen = game.Screen;
         Assert.Contains("CurrentScore: 1", screen);
         Assert.Contains("HighestScore: Highest Score:1", screen);
@@ -93,9 +91,8 @@ public class JobTests
     public void RestartBeginsAFreshLevelAndHomeShowsTheMainScreen()
     {
         Driver game = new Driver();
-        game.Do("offline");
-        game.Lose();
-        game.Do("wait 0.5", "click Restart", "wait 0.1");
+        game.LoseToSettlement();
+        game.Do("click Restart", "wait 0.1");
         string screen = game.Screen;
         Assert.Contains("Score: Score:0", screen);
         Assert.Contains("Progress: 0/6", screen);
@@ -103,8 +100,8 @@ public class JobTests
         Assert.False(Driver.Shown("Settlement"));
         Assert.Equal(1, Time.timeScale);
 
-        game.Lose();
-        game.Do("wait 0.5", "click HomePage", "wait 0.1");
+        game.LoseToSettlement();
+        game.Do("click HomePage", "wait 0.1");
         screen = game.Screen;
         Assert.Contains("Tap to start", screen);
         Assert.Contains("[BallSkin]", screen);
@@ -114,9 +111,7 @@ public class JobTests
     [Fact]
     public void WinningOpensTheVictoryScreenAndNextLevelStartsLevel2()
     {
-        Driver game = new Driver();
-        game.Do("type DestroyObstaclesNumber 5", "click SetCount");
-        game.ShootAt("Obstacle");
+        Driver game = WinToTheRating();
         Assert.True(Driver.Shown("GameVictoryPanel"));
         Assert.Contains("[Star]", game.Screen);
         game.Do("click NotNow");
@@ -163,9 +158,8 @@ public class JobTests
     public void DoubleScoreDoublesTheSettledScoreThroughAVideo()
     {
         Driver game = new Driver();
-        game.Do("offline");
-        game.Lose();
-        game.Do("wait 0.5", "click DoubleScore");
+        game.LoseToSettlement();
+        game.Do("click DoubleScore");
         Assert.Contains("video", MobileAds.Shown);
         Assert.Contains("CurrentScore: 2", game.Screen);
         Assert.Equal(2, game.Save().HighScore);
@@ -196,17 +190,14 @@ public class JobTests
         Assert.Single(MobileAds.Shown, "interstitial");
         Assert.Contains("LogAppEvent new_interstitial 0 {network: True}", FB.Calls);
 
-        game.Do("offline");
-        game.Lose();
-        game.Do("wait 0.5");
+        game.LoseToSettlement();
         Assert.Equal(2, MobileAds.Shown.Count(s => s == "interstitial"));
 
         SaveData._instance.player.IsBuyRemoveAds = true;
         for (int i = 0; i < 5; i++)
         {
-            game.Do("online", "click Restart", "click Pause", "click Play", "wait 0.1", "offline");
-            game.Lose();
-            game.Do("wait 0.5");
+            game.Do("online", "click Restart", "click Pause", "click Play", "wait 0.1");
+            game.LoseToSettlement();
         }
         Assert.Equal(2, MobileAds.Shown.Count(s => s == "interstitial"));
     }
@@ -300,9 +291,8 @@ public class JobTests
     public void TheLeaderboardGetsTheBestScoreAndIsShown()
     {
         Driver game = new Driver();
-        game.Do("offline");
-        game.Lose();
-        game.Do("wait 0.5", "click HomePage", "click Leaderboard");
+        game.LoseToSettlement();
+        game.Do("click HomePage", "click Leaderboard");
         Assert.Equal(1, PlayGamesPlatform.Scores[GPGSIds.leaderboard_hit_ball]);
         Assert.Contains(PlayGamesPlatform.Calls, c => c.Contains("Show") && c.Contains(GPGSIds.leaderboard_hit_ball));
     }
@@ -344,9 +334,8 @@ public class JobTests
         Assert.Contains("LogAppEvent ShopButton 0 {}", FB.Calls);
         Assert.Contains("NewDesignEvent ShopButton 0", GameAnalytics.Calls);
         Assert.Contains("LogAppEvent GameShop 0 {LevelID: 1, NetWork: True, IsAds: True, User: 1}", FB.Calls);
-        game.Do("offline");
-        game.Lose();
-        game.Do("wait 0.5", "click DoubleScore", "click Restart", "wait 0.1");
+        game.LoseToSettlement();
+        game.Do("click DoubleScore", "click Restart", "wait 0.1");
         Assert.Contains("LogAppEvent GameOver 0 {LevelID: 1, NetWork: False, IsAds: True, User: 1}", FB.Calls);
         Assert.Contains(FB.Calls, c => c.StartsWith("LogAppEvent LevelStatistic") && c.Contains("LevelVictory: False"));
         Assert.Contains("LogAppEvent new_video_Start 0 {}", FB.Calls);

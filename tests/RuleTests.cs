@@ -168,9 +168,8 @@ public class RuleTests
     public void TheContinueScreenReportsTheVideoAndEveryScreenEventIsSent()
     {
         Driver game = new Driver();
-        game.Do("offline");
-        game.Lose();
-        game.Do("wait 0.5", "click DoubleScore");
+        game.LoseToSettlement();
+        game.Do("click DoubleScore");
         Assert.False(AdsManager.instance.IsVideoReady());
         Assert.True(AdsManager.instance.IsInterstitialReady());
         FacebookEvent.instance.Interface("GameContinue");
