@@ -29,7 +29,7 @@ namespace UnityEngine
         }
     }
 
-    // Kept in memory, read from and written to <persistentDataPath>/PlayerPrefs.txt ("key<TAB>s<TAB>value", escaped).
+    // Kept in memory, read from and written to <persistentDataPath>/PlayerPrefs.txt ("key<TAB>value", escaped).
     public static class PlayerPrefs
     {
         static Dictionary<string, string> prefs;
@@ -46,8 +46,8 @@ namespace UnityEngine
                 foreach (string line in File.Exists(FilePath) ? File.ReadAllLines(FilePath) : new string[0])
                 {
                     string[] p = line.Split('\t');
-                    if (p.Length == 3)
-                        prefs[Uri.UnescapeDataString(p[0])] = Uri.UnescapeDataString(p[2]);
+                    if (p.Length == 2)
+                        prefs[Uri.UnescapeDataString(p[0])] = Uri.UnescapeDataString(p[1]);
                 }
                 return prefs;
             }
@@ -71,7 +71,7 @@ namespace UnityEngine
         {
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, string> kv in Prefs)
-                lines.Add(Uri.EscapeDataString(kv.Key) + "\ts\t" + Uri.EscapeDataString(kv.Value));
+                lines.Add(Uri.EscapeDataString(kv.Key) + "\t" + Uri.EscapeDataString(kv.Value));
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(FilePath, lines);
         }
