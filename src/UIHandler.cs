@@ -70,9 +70,9 @@ public class UIHandler : MonoBehaviour
         ballTableData = GameData.getRecords("Ball");
         ballAttributesDic = new Dictionary<int, BallAttributes>();
         Init();
-        MianUiInit();
         RegisterEvent();
         InstanceBallItem();
+        MianUiInit();
         BallShoolAddListener();
         RemoveAdsEnableFalse();
         ButtonAddListener(transform);
@@ -593,6 +593,7 @@ public class UIHandler : MonoBehaviour
         SkinAchievement.GetInstance().SedMsg("Continue");
         GameManager.instance.Play();
         GameOverPanelReset();
+        pause.gameObject.SetActive(true);
         // Invincibility is set after Play so the resumed ball cannot fail again during the
         // resurrection flicker.
         GameManager.instance.IsInvincible = true;

@@ -79,6 +79,7 @@ public class JobTests
         Assert.False(Driver.Shown("GameOver"));
         Assert.Equal(1, Time.timeScale);
         Assert.True(GameManager.instance.IsInvincible);
+        Assert.Contains("[Pause]", game.Screen);
         Assert.Equal("True", game.Save().BallSkin[5]["whetherUnlock"]);
         game.Do("tap", "wait 0.2");
         Assert.False(Driver.Shown("GameOver"));
@@ -233,6 +234,7 @@ public class JobTests
             Directory.CreateDirectory(Path.Combine(d.Data, "GameSave"));
             File.WriteAllText(Path.Combine(d.Data, "GameSave/save.txt"), "{\"BallSkin\":{\"3\":{\"ballId\":\"3\",\"UnlockProgress\":\"20\",\"whetherUnlock\":\"True\",\"whetherPickOn\":\"False\",\"New\":\"True\"}}}");
         });
+        Assert.True(Driver.Shown("StartUI/BallSkin/Hint"));
         game.Do("click BallSkin");
         Assert.True(Driver.Shown("StartUI/BallSkin/Hint"));
         Transform items = Driver.Ui("SkinBG/BallArray/Viewport/Content");
