@@ -87,14 +87,14 @@ public class EventManager {
         lock (this) {
             if (_eventArr.Count > 0) {
                 int count = _eventArr.Count;
-                // Callbacks run while the lock is held. Only the count taken here is dispatched,
-                // and anything a callback queues during the loop is removed by the Clear below.
+                // Callbacks run while the lock is held. Only the count taken here is dispatched and
+                // removed; anything a callback queues during the loop waits for the next Update.
                 for (int i = 0; i < count; i++) {
                     object[] tempPackArr = (object[])_eventArr[i];
                     _dispatch(tempPackArr);
                 }
 
-                _eventArr.Clear();
+                _eventArr.RemoveRange(0, count);
             }
         }
     }

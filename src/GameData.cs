@@ -76,10 +76,13 @@ public class GameData
                         // Busy-waits on the main thread until the read is finished, which blocks
                         // the frame for that time.
                         while (!loadDB.isDone) { }
-                        File.WriteAllBytes(_dbPath, loadDB.bytes);
-                        // The version is saved only after a successful copy, so a failed write
-                        // makes the next launch try again.
-                        PlayerPrefs.SetString("Version", Application.version);
+                        // The version is saved only after a successful read and copy, so a failed
+                        // one makes the next launch try again.
+                        if (string.IsNullOrEmpty(loadDB.error))
+                        {
+                            File.WriteAllBytes(_dbPath, loadDB.bytes);
+                            PlayerPrefs.SetString("Version", Application.version);
+                        }
                     }
                     ret = _dbPath;
 				break;

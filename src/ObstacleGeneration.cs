@@ -112,10 +112,12 @@ public class ObstacleGeneration : MonoBehaviour
     /// </summary>
     private void RandomInitObstacle(int number)
     {
+        if (all == null || all.childCount == 0)
+        {
+            return;
+        }
         for (int i = 0; i < number; i++)
         {
-            // Assumes "All" exists and has children, unlike the other methods which check for
-            // null.
             int index = Random.Range(0, all.childCount);
             all.GetChild(index).gameObject.SetActive(false);
         }

@@ -156,14 +156,16 @@ namespace UnityEngine
                 else
                     throw new NotSupportedException("Only file:// and jar:file:// URLs can be read here: " + url);
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 bytes = new byte[0];
+                error = e.Message;
             }
             isDone = true;
         }
 
         public bool isDone { get; private set; }
         public byte[] bytes { get; private set; }
+        public string error { get; private set; }
     }
 }
