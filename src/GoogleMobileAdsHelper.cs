@@ -94,6 +94,19 @@ public class GoogleMobileAdsHelper : MonoBehaviour {
 
     }
 
+    void OnDestroy() {
+        // The video object is shared, so a destroyed helper takes its handlers off it.
+        if (rewardBasedVideo != null) {
+            rewardBasedVideo.OnAdLoaded -= HandleRewardBasedVideoLoaded;
+            rewardBasedVideo.OnAdFailedToLoad -= HandleRewardBasedVideoFailedToLoad;
+            rewardBasedVideo.OnAdOpening -= HandleRewardBasedVideoOpened;
+            rewardBasedVideo.OnAdStarted -= HandleRewardBasedVideoStarted;
+            rewardBasedVideo.OnAdRewarded -= HandleRewardBasedVideoRewarded;
+            rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+            rewardBasedVideo.OnAdLeavingApplication -= HandleRewardBasedVideoLeftApplication;
+        }
+    }
+
     void Update() {
         // While offline the flags stay set, so any pending reloads run on the first frame with
         // connectivity.

@@ -21,9 +21,8 @@ public class SaveData : MonoBehaviour
         }
         else if (_instance != this)
         {
-            // A second copy destroys the first instance's component, but _instance still points at
-            // the destroyed one.
-            Destroy(_instance);
+            // A second copy destroys itself, so _instance stays the one loaded first.
+            Destroy(gameObject);
         }
         // Kept across scene loads since the splash scene makes it before loading "Game".
         DontDestroyOnLoad(gameObject);

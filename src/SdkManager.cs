@@ -10,13 +10,17 @@ public class SdkManager : MonoBehaviour
     Dictionary<string, Dictionary<string, object>> statisticsDic;
     bool isLog = false;
     /// <summary>
-    /// A later duplicate keeps the first instance but is still kept across scene loads.
+    /// A later duplicate destroys itself, so only the first adds the helpers.
     /// </summary>
     private void Awake()
     {
         if (instance == null)
         {
             instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(gameObject);
         }
 
         DontDestroyOnLoad(gameObject);
@@ -82,8 +86,7 @@ public class SdkManager : MonoBehaviour
             }
             Debug.Log(log);
         }
-        // The indexer throws for a missing key before this null check can run.
-        if (statisticsDic[eventName] != null)
+        if (statisticsDic.ContainsKey(eventName))
         {
             FacebookHelper.instace.LogLevelStatisticsEvent(eventName, levelTime, statisticsDic[eventName]);
         }
