@@ -8,6 +8,12 @@ using UnityEngine;
 public class SkinObserver : Observer
 {
     Dictionary<string, string> ballTableData;
+    // Where a login last moved the shared login window from and to, and the window this skin last
+    // counted a login in: a skin judged after another one moved the window for the same login is
+    // judged against the window that login fell in.
+    static DateTime movedFrom;
+    static DateTime movedTo;
+    DateTime countedWindow;
     public SkinObserver(string _type,string skinId)
     {
         type = _type;
@@ -135,8 +141,13 @@ public class SkinObserver : Observer
         {
             // after < 0 means the login window has not opened; before ≥ 0 means the window has
             // closed and the streak restarts at 1, with the window moved to tomorrow.
-            int after = time.CompareTo(SaveData._instance.player.LoginTime);
-            int before = time.CompareTo(SaveData._instance.player.LoginTime.AddDays(1));
+            DateTime loginTime = SaveData._instance.player.LoginTime;
+            if (loginTime == movedTo && countedWindow != movedFrom)
+            {
+                loginTime = movedFrom;
+            }
+            int after = time.CompareTo(loginTime);
+            int before = time.CompareTo(loginTime.AddDays(1));
             if (after < 0)
             {
                 //登录太早，不改变连登计数
@@ -147,6 +158,8 @@ public class SkinObserver : Observer
                 //超过24小时，重置连登数
                 data["UnlockProgress"] = "1";
                 SaveData._instance.player.LoginTime = new DateTime(time.Year, time.Month, time.Day).AddDays(1);
+                countedWindow = movedFrom = loginTime;
+                movedTo = SaveData._instance.player.LoginTime;
             }
             else
             {
@@ -154,6 +167,7 @@ public class SkinObserver : Observer
                 {
                     //正常连登，增加连登数，改变登出时间
                     ContinuousLoginProgess(data);
+                    countedWindow = loginTime;
                     // OneLogin limits the window shift to once per session, so later notifications
                     // in the same session do not advance it again.
                     if (GameManager.instance.OneLogin)
@@ -168,7 +182,9 @@ public class SkinObserver : Observer
 
     private void AddLoginTime()
     {
+        movedFrom = SaveData._instance.player.LoginTime;
         SaveData._instance.player.LoginTime = SaveData._instance.player.LoginTime.AddDays(1);
+        movedTo = SaveData._instance.player.LoginTime;
     }
 
     private void NoAdsProgess(Dictionary<string, string> data)
