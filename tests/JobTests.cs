@@ -343,6 +343,8 @@ public class JobTests
         Assert.Contains("LogAppEvent new_video_Start 0 {}", FB.Calls);
         Assert.Contains("NewDesignEvent new_video_end 0", GameAnalytics.Calls);
         Assert.Contains("LogAppEvent ClickRestart 0 {}", FB.Calls);
+        SdkManager.instance.SendMessages("Unregistered", 2f);
+        Assert.Contains("LogAppEvent Unregistered 2 {}", FB.Calls);
     }
 
     [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using Facebook.Unity;
+using GameAnalyticsSDK;
 using UnityEngine;
 using Xunit;
 
@@ -80,6 +81,50 @@ public class RuleTests
     }
 
     [Fact]
+    public void EverySkinOfTheLoginTypeCountsTheSameLogin()
+    {
+        new Driver();
+        Player player = SaveData._instance.player;
+        Dictionary<string, string> twin = new Dictionary<string, string>(GameData.getRecord("Ball", "6"));
+        twin["ID"] = "8";
+        GameData.getRecords("Ball").Add(twin);
+        player.BallSkin[8] = new Dictionary<string, string>(Skin(6));
+        SkinObserver observer = new SkinObserver("Continuous Login", "8");
+        try
+        {
+            Send("Continuous Login", 1);
+            GameManager.instance.OneLogin = true;
+            player.LoginTime = DateTime.Today;
+            Send("Continuous Login", 2);
+            Assert.Equal(new[] { "2", "2" }, new[] { Skin(6)["UnlockProgress"], Skin(8)["UnlockProgress"] });
+            player.LoginTime = DateTime.Today.AddDays(-1);
+            Send("Continuous Login", 1);
+            Assert.Equal(new[] { "1", "1" }, new[] { Skin(6)["UnlockProgress"], Skin(8)["UnlockProgress"] });
+        }
+        finally
+        {
+            SkinAchievement.GetInstance().RemoveObserver(observer);
+            GameData.getRecords("Ball").Remove(twin);
+        }
+    }
+
+    [Fact]
+    public void ASecondSplashKeepsTheSaveTheSdkAndOneVideoHandler()
+    {
+        Driver game = new Driver();
+        game.LoseToSettlement();
+        game.Do("click DoubleScore", "click Restart");
+        UnityEngine.Object.Destroy(AdsManager.instance.gameObject);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Splash");
+        game.Do("online", "wait 5");
+        Assert.True(SaveData._instance != null);
+        Assert.Single(GameAnalytics.Calls, "Initialize");
+        game.LoseToSettlement();
+        game.Do("click DoubleScore");
+        Assert.Equal(2, GameAnalytics.Calls.Count(c => c == "NewDesignEvent new_video_end 0"));
+    }
+
+    [Fact]
     public void GameDataFiltersByConditionsAndFindsById()
     {
         new Driver();
@@ -97,15 +142,21 @@ public class RuleTests
         string dir = Path.Combine(Path.GetTempPath(), "game-apk-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(dir);
         string apk = Path.Combine(dir, "game.apk");
-        using (ZipArchive zip = ZipFile.Open(apk, ZipArchiveMode.Create))
-        {
-            zip.CreateEntryFromFile(Path.Combine(Application.streamingAssetsPath, "GameData.db"), "assets/GameData.db");
-        }
         Application.platform = RuntimePlatform.Android;
         Application.dataPath = apk;
         Application.persistentDataPath = dir;
         try
         {
+            // A package that cannot be read is tried again on the next launch.
+            ZipFile.Open(apk, ZipArchiveMode.Create).Dispose();
+            GameData.InitDBConnection();
+            GameData.CloseDBConnection();
+            Assert.False(PlayerPrefs.HasKey("Version"));
+            File.Delete(apk);
+            using (ZipArchive zip = ZipFile.Open(apk, ZipArchiveMode.Create))
+            {
+                zip.CreateEntryFromFile(Path.Combine(Application.streamingAssetsPath, "GameData.db"), "assets/GameData.db");
+            }
             Assert.Equal("", GameData.InitDBConnection());
         }
         finally
@@ -162,6 +213,15 @@ public class RuleTests
         received = null;
         EventManager.Instance().Update();
         Assert.Null(received);
+
+        // An event queued by a callback while the queue drains waits for the next drain.
+        EventManager.Instance().Register("Ping", args => EventManager.Instance().Dispatch(new object[] { "Pong", 6 }));
+        EventManager.Instance().Register("Pong", args => received = args);
+        EventManager.Instance().Dispatch(new object[] { "Ping" });
+        EventManager.Instance().Update();
+        Assert.Null(received);
+        EventManager.Instance().Update();
+        Assert.Equal(new object[] { 6 }, received);
     }
 
     [Fact]
@@ -252,5 +312,11 @@ public class RuleTests
         Transform blocks = GameObject.Find("Tower(Clone)/All").transform;
         int hidden = Enumerable.Range(0, blocks.childCount).Count(i => !blocks.GetChild(i).gameObject.activeSelf);
         Assert.InRange(hidden, 1, 2);
+
+        // A model without blocks to hide is still shown.
+        GameObject bare = new GameObject("Bare");
+        bare.AddComponent<ObstacleGeneration>().Init(2);
+        new GameObject("All").transform.SetParent(bare.transform);
+        UnityEngine.Object.Instantiate(bare).GetComponent<ObstacleGeneration>().Init(2);
     }
 }
