@@ -57,9 +57,9 @@ public class FacebookHelper : MonoBehaviour
 
     private void OnApplicationFocus(bool focus)
     {
-        // Runs when the app loses focus, so an activation is logged each time the player leaves
-        // the app.
-        if (!focus)
+        // Runs when the app gains focus, so an activation is logged each time the player returns
+        // to the app.
+        if (focus)
         {
             if (FB.IsInitialized)
             {

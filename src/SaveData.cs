@@ -120,8 +120,7 @@ public class SaveData : MonoBehaviour
 
     public void _GetData()
     {
-        // The loaded value is thrown away; player is not updated.
-        GetData(filePath);
+        player = GetData(filePath);
     }
 
     public void _SetData()

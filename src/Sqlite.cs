@@ -56,10 +56,13 @@ public class Sqlite
 	/// <returns>对应的reader, 用于读取查询结果</returns>
 	public SqliteDataReader ExecuteQuery(string query)
 	{
+		// Only the latest command and reader are kept, so the previous ones are closed first.
+		if (_reader != null)
+			_reader.Close();
+		if (_command != null)
+			_command.Dispose();
 		_command = _connection.CreateCommand();
 		_command.CommandText = query;
-		// Only the latest command and reader are kept. Running a new query overwrites them without
-		// disposing the old ones.
 		_reader = _command.ExecuteReader();
 		return _reader;
 	}
@@ -136,6 +139,8 @@ public class Sqlite
 		{
 			query += " where " + condition;
 		}
+		if (_command != null)
+			_command.Dispose();
 		_command = _connection.CreateCommand();
 		_command.CommandText = query;
 		SqliteDataReader reader = _command.ExecuteReader();

@@ -705,6 +705,7 @@ public class UIHandler : MonoBehaviour
             catch (Exception)
             {
                 SubmitExcptionCallback();
+                return;
             }
         }
 
@@ -719,8 +720,8 @@ public class UIHandler : MonoBehaviour
                 Application.OpenURL("https://play.google.com/store/apps/details?id=ballhit.hit.smash");
             }
         }
-        // Runs on every path, so any submit marks the player as having rated and never shows the
-        // panel again.
+        // Runs on every path but a failed mail, which has run it already, so any submit marks the
+        // player as having rated and never shows the panel again.
         SubmitExcptionCallback();
     }
 
