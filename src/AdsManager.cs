@@ -84,8 +84,8 @@ public class AdsManager : MonoBehaviour
             return;
         }
         GoogleMobileAdsHelper.instance.ShowInterstitial();
-        FacebookEvent.instance.UserInterstital();
-        GameAnalyticsEvent.instance.UserInterstital();
+        FacebookEvent.instance.UserInterstitial();
+        GameAnalyticsEvent.instance.UserInterstitial();
     }
 
     int GetConfig(string key)

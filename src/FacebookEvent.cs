@@ -6,7 +6,7 @@ using UnityEngine;
 
 /// <summary>
 /// Scene-level collector for Facebook analytics events; fields for each event are queued on
-/// SdkManager with AddMassage and flushed by SendMessages under the same event name.
+/// SdkManager with AddMessage and flushed by SendMessages under the same event name.
 /// </summary>
 public class FacebookEvent : MonoBehaviour
 {
@@ -36,12 +36,12 @@ public class FacebookEvent : MonoBehaviour
 
     void Start()
     {
-        InitInstallTIme();
+        InitInstallTime();
     }
     /// <summary>
     /// 添加关卡开始次数
     /// </summary>
-    public void AddlevelStartNumber()
+    public void AddLevelStartNumber()
     {
         levelStartNumber += 1;
     }
@@ -66,7 +66,7 @@ public class FacebookEvent : MonoBehaviour
     /// <summary>
     /// 开始计时关卡时间
     /// </summary>
-    public void StartPassleveltime()
+    public void StartPassLevelTime()
     {
         // Started by string name so the string StopCoroutine can find it; restarting resets the
         // timer instead of running two counters at once.
@@ -76,7 +76,7 @@ public class FacebookEvent : MonoBehaviour
     /// <summary>
     /// 关卡事件结束
     /// </summary>
-    public void EndPassLebelTiem()
+    public void EndPassLevelTime()
     {
         // Only clears the flag; the running TimeKeeping sees it on its next frame and truncates
         // the timer, so read PassLevelTimer after that frame for a whole-second value.
@@ -101,7 +101,7 @@ public class FacebookEvent : MonoBehaviour
     /// <summary>
     /// 记录安装时间
     /// </summary>
-    private void InitInstallTIme()
+    private void InitInstallTime()
     {
         // MinValue marks a first launch, so this block runs once per save and later launches keep
         // the original install time.
@@ -122,15 +122,15 @@ public class FacebookEvent : MonoBehaviour
     /// 网络状态
     /// </summary>
     /// <param name="eventName">事件名</param>
-    private void NetWorkState(string eventName)
+    private void NetworkState(string eventName)
     {
         if (Universal.IsNetwork())
         {
-            SdkManager.instance.AddMassage(eventName, "NetWork", true.ToString());
+            SdkManager.instance.AddMessage(eventName, "NetWork", true.ToString());
         }
         else
         {
-            SdkManager.instance.AddMassage(eventName, "NetWork", false.ToString());
+            SdkManager.instance.AddMessage(eventName, "NetWork", false.ToString());
         }
     }
     /// <summary>
@@ -142,11 +142,11 @@ public class FacebookEvent : MonoBehaviour
         {
             // Old installs report 0 and new installs report 1, the reverse of the usual true/false
             // order.
-            SdkManager.instance.AddMassage(eventName, "User", 0.ToString());
+            SdkManager.instance.AddMessage(eventName, "User", 0.ToString());
         }
         else
         {
-            SdkManager.instance.AddMassage(eventName, "User", 1.ToString());
+            SdkManager.instance.AddMessage(eventName, "User", 1.ToString());
         }
     }
     /// <summary>
@@ -154,14 +154,14 @@ public class FacebookEvent : MonoBehaviour
     /// </summary>
     private void VideoState(string eventName)
     {
-        SdkManager.instance.AddMassage(eventName, "IsVideo", AdsManager.instance.IsVideoReady().ToString());
+        SdkManager.instance.AddMessage(eventName, "IsVideo", AdsManager.instance.IsVideoReady().ToString());
     }
     /// <summary>
     /// 插屏广告状态
     /// </summary>
     private void InterstitialState(string eventName)
     {
-        SdkManager.instance.AddMassage(eventName, "IsInterstitial", AdsManager.instance.IsInterstitialReady().ToString());
+        SdkManager.instance.AddMessage(eventName, "IsInterstitial", AdsManager.instance.IsInterstitialReady().ToString());
     }
 
     /// <summary>
@@ -173,24 +173,24 @@ public class FacebookEvent : MonoBehaviour
         // interstitial readiness.
         if (eventName == "GameContinue")
         {
-            SdkManager.instance.AddMassage(eventName, "IsAds", AdsManager.instance.IsVideoReady().ToString());
+            SdkManager.instance.AddMessage(eventName, "IsAds", AdsManager.instance.IsVideoReady().ToString());
         }
         else
         {
-            SdkManager.instance.AddMassage(eventName, "IsAds", AdsManager.instance.IsInterstitialReady().ToString());
+            SdkManager.instance.AddMessage(eventName, "IsAds", AdsManager.instance.IsInterstitialReady().ToString());
         }
     }
 
     /// <summary>
     /// 关卡统计
     /// </summary>
-    public void LevelStatistic(string IsVictoy)
+    public void LevelStatistic(string isVictory)
     {
         string eventName = "LevelStatistic";
         UserState(eventName);
-        SdkManager.instance.AddMassage(eventName, "LevelID", GameManager.instance.Level);
-        SdkManager.instance.AddMassage(eventName, "LevelVictory", IsVictoy);
-        // The level time is sent as the event's value, so call this after EndPassLebelTiem has let
+        SdkManager.instance.AddMessage(eventName, "LevelID", GameManager.instance.Level);
+        SdkManager.instance.AddMessage(eventName, "LevelVictory", isVictory);
+        // The level time is sent as the event's value, so call this after EndPassLevelTime has let
         // the timer stop.
         SdkManager.instance.SendMessages(eventName, PassLevelTimer);
     }
@@ -213,7 +213,7 @@ public class FacebookEvent : MonoBehaviour
     /// </summary>
     public void SkinUse(string id)
     {
-        SdkManager.instance.AddMassage("SkinUse", "ChangeSkin", id);
+        SdkManager.instance.AddMessage("SkinUse", "ChangeSkin", id);
         SdkManager.instance.SendMessages("SkinUse");
     }
     /// <summary>
@@ -256,8 +256,8 @@ public class FacebookEvent : MonoBehaviour
     /// </summary>
     public void Interface(string eventName)
     {
-        SdkManager.instance.AddMassage(eventName, "LevelID", GameManager.instance.Level);
-        NetWorkState(eventName);
+        SdkManager.instance.AddMessage(eventName, "LevelID", GameManager.instance.Level);
+        NetworkState(eventName);
         AdsState(eventName);
         UserState(eventName);
         SdkManager.instance.SendMessages(eventName, 0f);
@@ -269,7 +269,7 @@ public class FacebookEvent : MonoBehaviour
     /// </summary>
     public void GameBack()
     {
-        SdkManager.instance.AddMassage("GameBack", "LevelID", GameManager.instance.Level);
+        SdkManager.instance.AddMessage("GameBack", "LevelID", GameManager.instance.Level);
         SdkManager.instance.SendMessages("GameBack", 0f);
     }
     /// <summary>
@@ -303,16 +303,16 @@ public class FacebookEvent : MonoBehaviour
     /// <summary>
     /// 新老玩家的插屏广告统计
     /// </summary>
-    public void UserInterstital()
+    public void UserInterstitial()
     {
         if (!Universal.IsOldInstall())
         {
-            SdkManager.instance.AddMassage("new_interstitial", "network", Universal.IsNetwork().ToString());
+            SdkManager.instance.AddMessage("new_interstitial", "network", Universal.IsNetwork().ToString());
             SdkManager.instance.SendMessages("new_interstitial", 0f);
         }
         else
         {
-            SdkManager.instance.AddMassage("old_interstitial", "network", Universal.IsNetwork().ToString());
+            SdkManager.instance.AddMessage("old_interstitial", "network", Universal.IsNetwork().ToString());
             SdkManager.instance.SendMessages("old_interstitial", 0f);
         }
     }
@@ -324,7 +324,7 @@ public class FacebookEvent : MonoBehaviour
     public void GameNetwork()
     {
 
-        SdkManager.instance.AddMassage("network", "network", Universal.IsNetwork().ToString());
+        SdkManager.instance.AddMessage("network", "network", Universal.IsNetwork().ToString());
         SdkManager.instance.SendMessages("network", 0f);
     }
 }

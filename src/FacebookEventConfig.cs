@@ -22,7 +22,7 @@ public struct FacebookEventConfig
 	public const string GAMEOVER = "GameOver";
 	public const string GAMESTART = "GameStart";
 	public const string GAMESHOP = "GameShop";
-	public const string GAMECONTIUNE = "GameContinue";
+	public const string GAMECONTINUE = "GameContinue";
 	public const string CONGRATULATION = "Congratulation";
 	public const string BACK2GAME = "Back2Game";
 	public const string TIMEOVER = "TimeOver";

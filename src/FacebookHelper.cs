@@ -7,12 +7,12 @@ using UnityEngine;
 /// </summary>
 public class FacebookHelper : MonoBehaviour
 {
-    public static FacebookHelper instace;
+    public static FacebookHelper instance;
 
     public void Awake()
     {
         // Always overwritten, so the most recently awakened helper is the one used.
-        instace = this;
+        instance = this;
         if (!FB.IsInitialized)
         {
             // 初始化FB SDK

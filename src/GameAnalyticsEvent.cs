@@ -19,7 +19,7 @@ public class GameAnalyticsEvent : MonoBehaviour
     /// <summary>
     /// 点击继续按钮
     /// </summary>
-    public void CoutinueEvent()
+    public void ContinueEvent()
     {
         GameAnalyticsHelper.instance.DesignEvent("ContinueButton");
     }
@@ -103,7 +103,7 @@ public class GameAnalyticsEvent : MonoBehaviour
     /// <summary>
     /// 新老玩家的插屏广告统计
     /// </summary>
-    public void UserInterstital()
+    public void UserInterstitial()
     {
         // New or old install is chosen by event name, and network state is sent as the value 1 or
         // 0.

@@ -70,8 +70,8 @@ public class GameManager : MonoBehaviour
 
     void StartLevelTimer()
     {
-        FacebookEvent.instance.StartPassleveltime();
-        FacebookEvent.instance.AddlevelStartNumber();
+        FacebookEvent.instance.StartPassLevelTime();
+        FacebookEvent.instance.AddLevelStartNumber();
     }
 
     public void AdddestroyObstaclesNumber()
@@ -100,7 +100,7 @@ public class GameManager : MonoBehaviour
     // truncated; the next level's timer starts only after that, as starting it resets the time.
     IEnumerator EndLevel(string isVictory, bool startNextTimer)
     {
-        FacebookEvent.instance.EndPassLebelTiem();
+        FacebookEvent.instance.EndPassLevelTime();
         yield return null;
         FacebookEvent.instance.LevelStatistic(isVictory);
         if (startNextTimer)

@@ -29,7 +29,7 @@ public class SdkManager : MonoBehaviour
     void Start()
     {
         Init();
-        // The dictionary is made in Start, so AddMassage before Start throws.
+        // The dictionary is made in Start, so AddMessage before Start throws.
         StatisticsDicInit();
     }
     
@@ -52,7 +52,7 @@ public class SdkManager : MonoBehaviour
     /// <summary>
     /// data must be [key, value] with a string key; a repeated key overwrites the older value.
     /// </summary>
-    public void AddMassage(string _eventName,params object[] data)
+    public void AddMessage(string _eventName,params object[] data)
     {
         if (!statisticsDic.ContainsKey(_eventName))
         {
@@ -79,7 +79,7 @@ public class SdkManager : MonoBehaviour
         {
             string log = "[FaceBookEvent]:  " + eventName + " " ;
 
-            // Throws KeyNotFoundException if no AddMassage was made for eventName.
+            // Throws KeyNotFoundException if no AddMessage was made for eventName.
             foreach (KeyValuePair<string, object> keyValues in statisticsDic[eventName])
             {
                     log = log +" "+ keyValues.Key + ":" + keyValues.Value + " ";
@@ -88,11 +88,11 @@ public class SdkManager : MonoBehaviour
         }
         if (statisticsDic.ContainsKey(eventName))
         {
-            FacebookHelper.instace.LogLevelStatisticsEvent(eventName, levelTime, statisticsDic[eventName]);
+            FacebookHelper.instance.LogLevelStatisticsEvent(eventName, levelTime, statisticsDic[eventName]);
         }
         else
         {
-            FacebookHelper.instace.LogLevelStatisticsEvent(eventName, levelTime, null);
+            FacebookHelper.instance.LogLevelStatisticsEvent(eventName, levelTime, null);
         }
     }
 
@@ -106,7 +106,7 @@ public class SdkManager : MonoBehaviour
             string log = "[FaceBookEvent]:  " + eventName ;
             Debug.Log (log);
         }
-        FacebookHelper.instace.LogLevelStatisticsEvent(eventName, 0, null);
+        FacebookHelper.instance.LogLevelStatisticsEvent(eventName, 0, null);
     }
     public bool GetIsLog()
     {

@@ -573,7 +573,7 @@ public class UIHandler : MonoBehaviour
     void ContiuneBtn()
     {
         FacebookEvent.instance.ContinueButton();
-        GameAnalyticsEvent.instance.CoutinueEvent();
+        GameAnalyticsEvent.instance.ContinueEvent();
         // Players who removed ads get the continue reward directly. Everyone else gets it only
         // through the video callback.
         if (!SaveData._instance.player.IsBuyRemoveAds)
