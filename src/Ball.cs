@@ -46,10 +46,10 @@ public class Ball : MonoBehaviour {
         }
         else if (this.tag == "Obstacle") {
             Vibration.Vibrate(100);
-            GameManager.instance.AdddestroyObstaclesNumber();
+            GameManager.instance.AddDestroyObstaclesNumber();
             GameManager.instance.AddScore();
             GameManager.instance.IsBallShoot = true;
-            UIHandler.instance.ShowCurrentProgressOrLevelNumber(GameManager.instance.DestroyObstaclesNumber, LevelManager.instance.VictoryCondtions);
+            UIHandler.instance.ShowCurrentProgressOrLevelNumber(GameManager.instance.DestroyObstaclesNumber, LevelManager.instance.VictoryConditions);
             // Deactivated objects are ignored by raycasts, so the block cannot be counted again.
             cilliderRaycastHit.transform.gameObject.SetActive(false);
             EffectsManager.instance.BlockEffectPlay(cilliderRaycastHit.transform.position);

@@ -29,7 +29,7 @@ public class BallManager : MonoBehaviour
 
 		_camera = GameObject.Find("Main Camera").transform;
 		ballPosition = GameObject.Find("BallPosition").transform;
-		GameObject ballPool = new GameObject("BoolPool");
+		GameObject ballPool = new GameObject("BallPool");
 		
 		// The pool must be created and filled before ChangeBallSprites runs, since that method
 		// only reskins balls currently queued in it.

@@ -27,7 +27,7 @@ public class EffectsManager : MonoBehaviour
     // Trail colour of a ball skin; TrailColor is "R|G|B" in 0 to 255.
     public void ChangeTrail(int ballId)
     {
-        GameObject ballPool = GameObject.Find("BoolPool");
+        GameObject ballPool = GameObject.Find("BallPool");
         Dictionary<string, string> ballData = GameData.getRecord("Ball", ballId.ToString());
         string[] rgb = ballData["TrailColor"].Split('|');
         float r = float.Parse(rgb[0], CultureInfo.InvariantCulture) / 255;

@@ -11,6 +11,6 @@ public struct EventName
 	public const string CLOSELOADINGADS = "CloseLoadingAds";
 	public const string OPENMESSAGEUNDERFRAME = "OpenMessageUnderframe";
 	public const string GAMEOVER = "GameOver";
-	public const string CuntiuneBtnAwaid = "CuntiuneBtnAwaid";
+	public const string ContinueBtnAward = "CuntiuneBtnAwaid";
 	public const string RemoveAdsEnableFalse = "RemoveAdsEnableFalse";
 }

@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
             firstStart = false;
             // A second call would register every skin observer again.
             SkinAchievement.GetInstance().InitSkinAchievement();
-            SkinAchievement.GetInstance().SedMsg("Continuous Login");
+            SkinAchievement.GetInstance().SendMsg("Continuous Login");
             FacebookEvent.instance.GameNetwork();
             GameAnalyticsEvent.instance.GameNetwork();
         }
@@ -65,7 +65,7 @@ public class GameManager : MonoBehaviour
         GameStart = true;
         levelRunning = true;
         UIHandler.instance.ResetUI();
-        SkinAchievement.GetInstance().SedMsg("Start Game");
+        SkinAchievement.GetInstance().SendMsg("Start Game");
     }
 
     void StartLevelTimer()
@@ -74,10 +74,10 @@ public class GameManager : MonoBehaviour
         FacebookEvent.instance.AddLevelStartNumber();
     }
 
-    public void AdddestroyObstaclesNumber()
+    public void AddDestroyObstaclesNumber()
     {
         DestroyObstaclesNumber++;
-        SkinAchievement.GetInstance().SedMsg("Break Blocks");
+        SkinAchievement.GetInstance().SendMsg("Break Blocks");
     }
 
     public void AddScore()
@@ -87,7 +87,7 @@ public class GameManager : MonoBehaviour
 
     public void GameVictory()
     {
-        if (DestroyObstaclesNumber >= LevelManager.instance.VictoryCondtions)
+        if (DestroyObstaclesNumber >= LevelManager.instance.VictoryConditions)
         {
             IsBallShoot = false;
             levelRunning = false;
@@ -117,7 +117,7 @@ public class GameManager : MonoBehaviour
         {
             player.HighScore = Score;
             SaveData._instance._SetData();
-            SkinAchievement.GetInstance().SedMsg("High Score");
+            SkinAchievement.GetInstance().SendMsg("High Score");
         }
         return player.HighScore;
     }
@@ -166,7 +166,7 @@ public class GameManager : MonoBehaviour
     public void SetDestroyObstaclesNumber(int number)
     {
         DestroyObstaclesNumber = number;
-        UIHandler.instance.ShowCurrentProgressOrLevelNumber(DestroyObstaclesNumber, LevelManager.instance.VictoryCondtions);
+        UIHandler.instance.ShowCurrentProgressOrLevelNumber(DestroyObstaclesNumber, LevelManager.instance.VictoryConditions);
     }
 
     public void SetLevel(int level)
@@ -174,7 +174,7 @@ public class GameManager : MonoBehaviour
         SaveLevel(level);
         DestroyObstaclesNumber = 0;
         LevelManager.instance.ShowLevel(Level);
-        UIHandler.instance.ShowCurrentProgressOrLevelNumber(DestroyObstaclesNumber, LevelManager.instance.VictoryCondtions);
+        UIHandler.instance.ShowCurrentProgressOrLevelNumber(DestroyObstaclesNumber, LevelManager.instance.VictoryConditions);
     }
 
     void SaveLevel(int level)

@@ -11,7 +11,7 @@ public class LevelManager : MonoBehaviour
     Dictionary<string, GameObject> models = new Dictionary<string, GameObject>();
     GameObject currentModel;
 
-    public int VictoryCondtions { get; private set; }
+    public int VictoryConditions { get; private set; }
 
     // Row index in the Colors table.
     public int RandomNum { get; private set; }
@@ -38,7 +38,7 @@ public class LevelManager : MonoBehaviour
     {
         List<Dictionary<string, string>> levels = GameData.getRecords("Level");
         Dictionary<string, string> row = levels[(level - 1) % levels.Count];
-        VictoryCondtions = int.Parse(row["VictoryCondtions"]);
+        VictoryConditions = int.Parse(row["VictoryCondtions"]);
 
         string modelName = row["Model"];
         GameObject model;

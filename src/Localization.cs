@@ -22,7 +22,7 @@ public class Localization
         return _instance;
     }
 
-    public string GetLocalizationLangunge(int id)
+    public string GetLocalizationLanguage(int id)
     {
         Dictionary<string, string> record = GameData.getRecord("Localization", id.ToString());
         string language = Application.systemLanguage.ToString();

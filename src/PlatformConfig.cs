@@ -31,7 +31,7 @@ public static class PlatformConfig {
         return false;
     }
 
-    public static bool IsWindowsEidtor() {
+    public static bool IsWindowsEditor() {
         if (Application.platform == RuntimePlatform.WindowsEditor) {
             return true;
         }

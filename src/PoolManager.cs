@@ -8,7 +8,7 @@ using UnityEngine;
 public class ObjectPool : UnityEngine.Object
 {
     Queue<GameObject> objectQueue;
-    private int countNubmer;
+    private int countNumber;
     private Action onGet;
     private Action onRelease;
 
@@ -41,7 +41,7 @@ public class ObjectPool : UnityEngine.Object
             currentObj = new GameObject();
             objectQueue.Enqueue(currentObj);
             // Counts objects made on demand; Init copies are not counted.
-            countNubmer++;
+            countNumber++;
         }
 
         // Queue容器中去出队头对象

@@ -36,7 +36,7 @@ public class SkinAchievement
         }
     }
 
-    public void SedMsg( string type)
+    public void SendMsg( string type)
     {
         for(int i = 0; i < AchievementDataList.Count; i++)
         {

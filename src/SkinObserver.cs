@@ -29,7 +29,7 @@ public class SkinObserver : Observer
             Dictionary<string, string> SkinData = SaveData._instance.player.BallSkin[int.Parse(ballTableData["ID"])];
             if (SkinData["whetherUnlock"] == "False")
             {
-                UnlockProgess(type, SkinData);
+                UnlockProgress(type, SkinData);
             }
 
         }
@@ -37,34 +37,34 @@ public class SkinObserver : Observer
         SaveData._instance._SetData();
     }
 
-    private void UnlockProgess(string type,Dictionary<string,string> skinData)
+    private void UnlockProgress(string type,Dictionary<string,string> skinData)
     {
         switch (type)
         {
             case "Break Blocks":
-                BreakBlocksProgess(skinData);
+                BreakBlocksProgress(skinData);
                 break;
             case "High Score":
-                HighScoreProgess(skinData);
+                HighScoreProgress(skinData);
                 break;
             case "Start Game":
-                StatrGameProgess(skinData);
+                StartGameProgress(skinData);
                 break;
             case "Continue":
-                ContinueProgess(skinData);
+                ContinueProgress(skinData);
                 break;
             case "Continuous Login":
-                ContinuousLandingJudgment(skinData);
+                ContinuousLoginJudgment(skinData);
                 break;
             case "No Ads":
-                NoAdsProgess(skinData);
+                NoAdsProgress(skinData);
                 break;
             default:break;
 
 
         }
     }
-    private void BreakBlocksProgess(Dictionary<string, string> data)
+    private void BreakBlocksProgress(Dictionary<string, string> data)
     {
         data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
         // Unlocks once progress reaches UnlockNum, e.g. 9 breaks + 1 = 10 ≥ 10 sets whetherUnlock
@@ -81,7 +81,7 @@ public class SkinObserver : Observer
         Lenght = int.Parse(data) + 1;
         return Lenght.ToString();
     }
-    private void HighScoreProgess(Dictionary<string, string> data)
+    private void HighScoreProgress(Dictionary<string, string> data)
     {
         // HighScore is a long, so int.Parse of it throws once it passes int.MaxValue.
         data["UnlockProgress"] = SaveData._instance.player.HighScore.ToString();
@@ -91,7 +91,7 @@ public class SkinObserver : Observer
             data["New"] = "True";
         }
     }
-    private void StatrGameProgess(Dictionary<string, string> data)
+    private void StartGameProgress(Dictionary<string, string> data)
     {
         data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
         if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
@@ -100,7 +100,7 @@ public class SkinObserver : Observer
             data["New"] = "True";
         }
     }
-    private void ContinueProgess(Dictionary<string, string> data)
+    private void ContinueProgress(Dictionary<string, string> data)
     {
         data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
         if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
@@ -109,7 +109,7 @@ public class SkinObserver : Observer
             data["New"] = "True";
         }
     }
-    private void ContinuousLoginProgess(Dictionary<string, string> data)
+    private void ContinuousLoginProgress(Dictionary<string, string> data)
     {
         data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
         if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))
@@ -119,7 +119,7 @@ public class SkinObserver : Observer
         }
     }
 
-    private void ContinuousLandingJudgment(Dictionary<string, string> data)
+    private void ContinuousLoginJudgment(Dictionary<string, string> data)
     {
        
 
@@ -135,7 +135,7 @@ public class SkinObserver : Observer
             {
                 SaveData._instance.player.LoginTime = targetTime.AddDays(1);
             }
-            ContinuousLoginProgess(data);
+            ContinuousLoginProgress(data);
         }
         else
         {
@@ -166,7 +166,7 @@ public class SkinObserver : Observer
                 if(after > 0 && before < 0)
                 {
                     //正常连登，增加连登数，改变登出时间
-                    ContinuousLoginProgess(data);
+                    ContinuousLoginProgress(data);
                     countedWindow = loginTime;
                     // OneLogin limits the window shift to once per session, so later notifications
                     // in the same session do not advance it again.
@@ -187,7 +187,7 @@ public class SkinObserver : Observer
         movedTo = SaveData._instance.player.LoginTime;
     }
 
-    private void NoAdsProgess(Dictionary<string, string> data)
+    private void NoAdsProgress(Dictionary<string, string> data)
     {
         data["UnlockProgress"] = AddProgress(data["UnlockProgress"]);
         if (int.Parse(data["UnlockProgress"]) >= int.Parse(ballTableData["UnlockNum"]))

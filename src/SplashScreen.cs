@@ -27,10 +27,10 @@ public class SplashScreen : MonoBehaviour
         Instantiate(sdkManager);
         Instantiate(firebase);
         Instantiate(adsManager);
-        StartCoroutine(LocdGame());
+        StartCoroutine(LoadGame());
     }
 
-    IEnumerator LocdGame()
+    IEnumerator LoadGame()
     {
         yield return new WaitForSeconds(2f);
         SceneManager.LoadScene("Game");

@@ -170,7 +170,7 @@ public class UIHandler : MonoBehaviour
     public void ResetUI()
     {
         levelProgress.GetChild(0).GetComponent<Image>().fillAmount = 0;
-        ShowCurrentProgressOrLevelNumber(GameManager.instance.DestroyObstaclesNumber, LevelManager.instance.VictoryCondtions);
+        ShowCurrentProgressOrLevelNumber(GameManager.instance.DestroyObstaclesNumber, LevelManager.instance.VictoryConditions);
     }
 
     // 更改关卡进度
@@ -310,7 +310,7 @@ public class UIHandler : MonoBehaviour
 
     void SloganDisPlay()
     {
-        int temp = LevelManager.instance.VictoryCondtions - GameManager.instance.DestroyObstaclesNumber;
+        int temp = LevelManager.instance.VictoryConditions - GameManager.instance.DestroyObstaclesNumber;
         // When fewer than 5 bricks remain, show the exact count as the hook. Otherwise show the
         // generic slogan. The count can be 0 or negative if obstacles exceed the condition.
         if (temp < 5)
@@ -590,7 +590,7 @@ public class UIHandler : MonoBehaviour
     {
         // 取消积攒效果
         EffectsManager.instance.DirtyMarkEffects(false, Vector3.zero);
-        SkinAchievement.GetInstance().SedMsg("Continue");
+        SkinAchievement.GetInstance().SendMsg("Continue");
         GameManager.instance.Play();
         GameOverPanelReset();
         pause.gameObject.SetActive(true);
@@ -934,14 +934,14 @@ public class UIHandler : MonoBehaviour
         Dictionary<int, Dictionary<string, string>> playerData = SaveData._instance.player.BallSkin;
 
         // 名称
-        skinDescription.GetChild(1).GetComponent<Text>().text =Localization.GetInstance().GetLocalizationLangunge( int.Parse(data["BallName"]));
+        skinDescription.GetChild(1).GetComponent<Text>().text =Localization.GetInstance().GetLocalizationLanguage( int.Parse(data["BallName"]));
 
         // 小球样本
         skinDescription.GetChild(3).GetComponent<Image>().sprite =
             Resources.Load<Sprite>("Sprites/" + data["Image"]);
 
         // The unlock condition text is localized by the numeric key stored in the table.
-        skinDescription.GetChild(5).GetComponent<Text>().text = Localization.GetInstance().GetLocalizationLangunge(int.Parse(data["UnlockDescription"]));
+        skinDescription.GetChild(5).GetComponent<Text>().text = Localization.GetInstance().GetLocalizationLanguage(int.Parse(data["UnlockDescription"]));
 
         // 解锁进度
         skinDescription.GetChild(7).GetComponent<Text>().text = playerData[ballItem.ballId]["UnlockProgress"] + "/" + data["UnlockNum"];
@@ -957,14 +957,14 @@ public class UIHandler : MonoBehaviour
                 // UpdateBallAttributesDic.
                 SaveData._instance.player.BallSkin[ballItem.ballId]["New"] = false.ToString();
             }
-            skinDescription.GetChild(4).GetComponent<Text>().text = Localization.GetInstance().GetLocalizationLangunge(26);
+            skinDescription.GetChild(4).GetComponent<Text>().text = Localization.GetInstance().GetLocalizationLanguage(26);
         }
         else
         {
             skinDescription.GetChild(5).gameObject.SetActive(true);
             skinDescription.GetChild(6).gameObject.SetActive(false);
             skinDescription.GetChild(7).gameObject.SetActive(true);
-            skinDescription.GetChild(4).GetComponent<Text>().text = Localization.GetInstance().GetLocalizationLangunge(17);
+            skinDescription.GetChild(4).GetComponent<Text>().text = Localization.GetInstance().GetLocalizationLanguage(17);
         }
     }
 
@@ -984,7 +984,7 @@ public class UIHandler : MonoBehaviour
     // 移除广告奖励
     void RemoveAdsReward(params object[] objects)
     {
-        SkinAchievement.GetInstance().SedMsg("No Ads");
+        SkinAchievement.GetInstance().SendMsg("No Ads");
         WhetherNewBallUnlock();
     }
 
@@ -1011,7 +1011,7 @@ public class UIHandler : MonoBehaviour
     {
         // The first event argument must be a boxed int localization key, or the cast throws.
         int ID = (int)objects[0];
-        prompt.GetChild(2).GetComponent<Text>().text = Localization.GetInstance().GetLocalizationLangunge(ID);
+        prompt.GetChild(2).GetComponent<Text>().text = Localization.GetInstance().GetLocalizationLanguage(ID);
         prompt.gameObject.SetActive(true);
     }
     // 关闭提示栏

@@ -257,7 +257,7 @@ public class JobTests
         Assert.Equal("False", save.BallSkin[1]["whetherPickOn"]);
         Assert.Equal("False", save.BallSkin[3]["New"]);
         Assert.Equal("Ball3", GameObject.Find("BallPosition/Ball").GetComponent<SpriteRenderer>().sprite.name);
-        TrailRenderer trail = GameObject.Find("BoolPool").GetComponentsInChildren<TrailRenderer>(true)[0];
+        TrailRenderer trail = GameObject.Find("BallPool").GetComponentsInChildren<TrailRenderer>(true)[0];
         Assert.Equal(new Color(1, 193f / 255, 7f / 255), trail.startColor);
         game.Do("click Exit");
         Assert.False(Driver.Shown("StartUI/BallSkin/Hint"));

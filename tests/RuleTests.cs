@@ -20,7 +20,7 @@ public class RuleTests
     {
         for (int i = 0; i < times; i++)
         {
-            SkinAchievement.GetInstance().SedMsg(type);
+            SkinAchievement.GetInstance().SendMsg(type);
         }
     }
 
@@ -175,9 +175,9 @@ public class RuleTests
         try
         {
             Application.systemLanguage = SystemLanguage.ChineseSimplified;
-            Assert.Equal("未解锁", Localization.GetInstance().GetLocalizationLangunge(17));
+            Assert.Equal("未解锁", Localization.GetInstance().GetLocalizationLanguage(17));
             Application.systemLanguage = SystemLanguage.French;
-            Assert.Equal("Locked", Localization.GetInstance().GetLocalizationLangunge(17));
+            Assert.Equal("Locked", Localization.GetInstance().GetLocalizationLanguage(17));
         }
         finally
         {
