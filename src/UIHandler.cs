@@ -34,7 +34,7 @@ public class UIHandler : MonoBehaviour
     Transform skinContent;
     Transform gameOver;
     Transform _continue;
-    Image contiuneTime;
+    Image continueTime;
     Text noThanksText;
     Text slogan;
     Text viceSlogan;
@@ -48,7 +48,7 @@ public class UIHandler : MonoBehaviour
     Button submit;
     Text submitText;
     Transform ballShoot;
-    BallAttributes currectBallAttributes;
+    BallAttributes currentBallAttributes;
     Image backGround;
 
     bool isOpenSetting;
@@ -72,8 +72,8 @@ public class UIHandler : MonoBehaviour
         Init();
         RegisterEvent();
         InstanceBallItem();
-        MianUiInit();
-        BallShoolAddListener();
+        MainUiInit();
+        BallShootAddListener();
         RemoveAdsEnableFalse();
         ButtonAddListener(transform);
     }
@@ -112,7 +112,7 @@ public class UIHandler : MonoBehaviour
         pausePanel = transform.Find("PausePanel");
         gameOver = transform.Find("GameOver");
         _continue = gameOver.Find("Continue");
-        contiuneTime = gameOver.Find("Continue/Time").GetComponent<Image>();
+        continueTime = gameOver.Find("Continue/Time").GetComponent<Image>();
         noThanksText = gameOver.Find("NoThanks/NoThanksText").GetComponent<Text>();
         slogan = gameOver.Find("Slogan").GetComponent<Text>();
         viceSlogan = gameOver.Find("ViceSlogan").GetComponent<Text>();
@@ -137,7 +137,7 @@ public class UIHandler : MonoBehaviour
     }
 
     // 初始游戏
-    public void MianUiInit()
+    public void MainUiInit()
     {
         GameManager.instance.IsInvincible = true;
         isOpenSetting = true;
@@ -174,15 +174,15 @@ public class UIHandler : MonoBehaviour
     }
 
     // 更改关卡进度
-    public void ShowCurrentProgressOrLevelNumber(int currentdestroyObstaclesNumber, int destroyObstaclesAllNumber)
+    public void ShowCurrentProgressOrLevelNumber(int currentDestroyObstaclesNumber, int destroyObstaclesAllNumber)
     {
         score.GetComponent<Text>().text = "Score:" + GameManager.instance.Score;
-        float temp = 1.0f / destroyObstaclesAllNumber * currentdestroyObstaclesNumber;
+        float progress = 1.0f / destroyObstaclesAllNumber * currentDestroyObstaclesNumber;
         // With 0 victory conditions this is 1/0, giving Infinity (or NaN when progress is also 0)
         // as the fill amount. Example: 3 of 12 destroyed gives 1/12*3 = 0.25.
-        levelProgress.GetChild(0).GetComponent<Image>().fillAmount = temp;
+        levelProgress.GetChild(0).GetComponent<Image>().fillAmount = progress;
         levelProgress.GetChild(2).GetComponent<Text>().text = GameManager.instance.Level.ToString();
-        levelProgress.GetChild(3).GetComponent<Text>().text = "<color=#c6ff00>" + currentdestroyObstaclesNumber + "</color>/" + destroyObstaclesAllNumber;
+        levelProgress.GetChild(3).GetComponent<Text>().text = "<color=#c6ff00>" + currentDestroyObstaclesNumber + "</color>/" + destroyObstaclesAllNumber;
     }
     #endregion
 
@@ -190,7 +190,7 @@ public class UIHandler : MonoBehaviour
     // 游戏结束
     public void GameVictory()
     {
-        UpdateAdsButtonDisPlay(gameVictory.GetChild(0));
+        UpdateAdsButtonDisplay(gameVictory.GetChild(0));
         pause.gameObject.SetActive(false);
         IsNextLevelInteractable(false);
         BallManager.instance.CloseBallPosition();
@@ -251,7 +251,7 @@ public class UIHandler : MonoBehaviour
     // 游戏失败
     public void GameOver(params object[] objects)
     {
-        SloganDisPlay();
+        SloganDisplay();
         // 关闭暂停按钮
         pause.gameObject.SetActive(false);
         GameManager.instance.Pause();
@@ -276,7 +276,7 @@ public class UIHandler : MonoBehaviour
         {
             // facebook
             FacebookEvent.instance.Interface("GameContinue");
-            UpdateAdsButtonDisPlay(_continue.GetChild(1));
+            UpdateAdsButtonDisplay(_continue.GetChild(1));
             // 开始5秒倒计时
             gameOver.gameObject.SetActive(true);
             WhetherContinue();
@@ -293,7 +293,7 @@ public class UIHandler : MonoBehaviour
         DOTween.Sequence().AppendCallback(() =>
         {
             // 进度条UI
-            contiuneTime.DOFillAmount(0, 5).SetEase(Ease.Linear);
+            continueTime.DOFillAmount(0, 5).SetEase(Ease.Linear);
             // 颜色变化
             noThanksText.DOColor(new Color(1, 1, 1, 1), 5).SetEase(Ease.Linear);
         }).AppendInterval(5).AppendCallback(() =>
@@ -308,14 +308,14 @@ public class UIHandler : MonoBehaviour
 
     }
 
-    void SloganDisPlay()
+    void SloganDisplay()
     {
-        int temp = LevelManager.instance.VictoryConditions - GameManager.instance.DestroyObstaclesNumber;
+        int bricksLeft = LevelManager.instance.VictoryConditions - GameManager.instance.DestroyObstaclesNumber;
         // When fewer than 5 bricks remain, show the exact count as the hook. Otherwise show the
         // generic slogan. The count can be 0 or negative if obstacles exceed the condition.
-        if (temp < 5)
+        if (bricksLeft < 5)
         {
-            slogan.text = string.Format("Only {0} bricks left！", temp);
+            slogan.text = string.Format("Only {0} bricks left！", bricksLeft);
             viceSlogan.text = "Click to Continue？";
         }
         else
@@ -341,12 +341,12 @@ public class UIHandler : MonoBehaviour
         {
             // Copy to a local so each delegate captures its own button rather than the loop
             // variable.
-            Button temp = buttons[i];
+            Button button = buttons[i];
             //添加监听事件
             buttons[i].onClick.AddListener(
                 delegate ()
                 {
-                    OnClick(temp.transform);
+                    OnClick(button.transform);
                 }
             );
         }
@@ -388,7 +388,7 @@ public class UIHandler : MonoBehaviour
                 GameAnalyticsEvent.instance.ClickNoThanksEvent();
                 break;
             case "CuntiuneBtn":
-                ContiuneBtn();
+                ContinueBtn();
                 break;
             // 皮肤界面
             case "Exit":
@@ -398,7 +398,7 @@ public class UIHandler : MonoBehaviour
                 SkinDescriptionInit(item.GetComponent<BallAttributes>());
                 break;
             case "Use":
-                Use(currectBallAttributes);
+                Use(currentBallAttributes);
                 break;
             case "Close":
                 Exit(skinDescription);
@@ -454,7 +454,7 @@ public class UIHandler : MonoBehaviour
     {
 
         // isOpenSetting toggles between two button groups: skin/leaderboard/remove-ads, or
-        // audio/vibration/restore. MianUiInit sets it true before calling this, so the main screen
+        // audio/vibration/restore. MainUiInit sets it true before calling this, so the main screen
         // always starts on the skin group.
         if (isOpenSetting)
         {
@@ -570,7 +570,7 @@ public class UIHandler : MonoBehaviour
     }
 
     // 是否继续挑战
-    void ContiuneBtn()
+    void ContinueBtn()
     {
         FacebookEvent.instance.ContinueButton();
         GameAnalyticsEvent.instance.ContinueEvent();
@@ -614,7 +614,7 @@ public class UIHandler : MonoBehaviour
         // GameOverPanelReset calls DOTween.Clear, which kills every running tween. This stops the
         // 5 s countdown sequence if the player chose "No thanks" early.
         GameOverPanelReset();
-        UpdateAdsButtonDisPlay(settlement.GetChild(0));
+        UpdateAdsButtonDisplay(settlement.GetChild(0));
         BallManager.instance.CloseBallPosition();
         settlement.gameObject.SetActive(true);
     }
@@ -624,7 +624,7 @@ public class UIHandler : MonoBehaviour
     // 重新开始
     void ReturnHomePage()
     {
-        MianUiInit();
+        MainUiInit();
         // 取消积攒效果
         EffectsManager.instance.DirtyMarkEffects(false, Vector3.zero);
         GameManager.instance.GameOver();
@@ -677,7 +677,7 @@ public class UIHandler : MonoBehaviour
         UpdateBallAttributesDic();
     }
 
-    void BallShoolAddListener()
+    void BallShootAddListener()
     {
         ballShoot.gameObject.AddComponent<BallInput>();
     }
@@ -704,7 +704,7 @@ public class UIHandler : MonoBehaviour
             }
             catch (Exception)
             {
-                SubmitExcptionCallback();
+                SubmitExceptionCallback();
                 return;
             }
         }
@@ -722,10 +722,10 @@ public class UIHandler : MonoBehaviour
         }
         // Runs on every path but a failed mail, which has run it already, so any submit marks the
         // player as having rated and never shows the panel again.
-        SubmitExcptionCallback();
+        SubmitExceptionCallback();
     }
 
-    void SubmitExcptionCallback()
+    void SubmitExceptionCallback()
     {
         SaveData._instance.player.IsEvaluate = true;
         SaveData._instance._SetData();
@@ -837,7 +837,7 @@ public class UIHandler : MonoBehaviour
     }
 
 
-    void UpdateAdsButtonDisPlay(Transform item)
+    void UpdateAdsButtonDisplay(Transform item)
     {
         // The button is only ever enabled here, never disabled. A panel that was hidden stays
         // hidden if no video is ready.
@@ -864,7 +864,7 @@ public class UIHandler : MonoBehaviour
         // it when none must survive.
         DOTween.Clear();
         DOTween.RewindAll(true);
-        contiuneTime.fillAmount = 1;
+        continueTime.fillAmount = 1;
         // A zero-duration tween sets the "No thanks" text back to transparent for the next 5 s
         // fade.
         noThanksText.DOColor(new Color(1, 1, 1, 0), 0);
@@ -878,14 +878,14 @@ public class UIHandler : MonoBehaviour
     {
         for (int i = 0; i < ballTableData.Count; i++)
         {
-            GameObject temp = Instantiate(Resources.Load<GameObject>("Prefabs/BallSkin"), skinContent);
-            temp.name = "BallSkinItem";
-            BallAttributes ballAttributes = temp.AddComponent<BallAttributes>();
+            GameObject ballSkinItem = Instantiate(Resources.Load<GameObject>("Prefabs/BallSkin"), skinContent);
+            ballSkinItem.name = "BallSkinItem";
+            BallAttributes ballAttributes = ballSkinItem.AddComponent<BallAttributes>();
             // IDs come from the table's ID column, and ballAttributesDic.Add throws on a duplicate
             // ID.
             GetSaveData(int.Parse(ballTableData[i]["ID"]), ballAttributes);
             ballAttributesDic.Add(ballAttributes.ballId, ballAttributes);
-            SkinItemInit(temp.transform);
+            SkinItemInit(ballSkinItem.transform);
         }
     }
 
@@ -928,7 +928,7 @@ public class UIHandler : MonoBehaviour
 
     void SkinDescriptionInit(BallAttributes ballItem)
     {
-        currectBallAttributes = ballItem;
+        currentBallAttributes = ballItem;
         skinDescription.gameObject.SetActive(true);
         Dictionary<string, string> data = ballTableData[ballItem.ballId - 1];
         Dictionary<int, Dictionary<string, string>> playerData = SaveData._instance.player.BallSkin;
