@@ -36,12 +36,12 @@ public class Ball : MonoBehaviour {
         }
     }
 
-    void IsCollider(RaycastHit cilliderRaycastHit) {
+    void IsCollider(RaycastHit colliderRaycastHit) {
         // This overwrites the ball's own tag with the tag of what it hit.
-        this.tag = cilliderRaycastHit.transform.tag;
+        this.tag = colliderRaycastHit.transform.tag;
         if (this.tag == "Model"  && !GameManager.instance.IsInvincible) {
             Vibration.Vibrate(200);
-            EffectsManager.instance.DirtyMarkEffects(true, new Vector3(cilliderRaycastHit.point.x + 0.06f, cilliderRaycastHit.point.y + 0.06f, 0f));
+            EffectsManager.instance.DirtyMarkEffects(true, new Vector3(colliderRaycastHit.point.x + 0.06f, colliderRaycastHit.point.y + 0.06f, 0f));
             UIHandler.instance.GameOver();
         }
         else if (this.tag == "Obstacle") {
@@ -51,9 +51,9 @@ public class Ball : MonoBehaviour {
             GameManager.instance.IsBallShoot = true;
             UIHandler.instance.ShowCurrentProgressOrLevelNumber(GameManager.instance.DestroyObstaclesNumber, LevelManager.instance.VictoryConditions);
             // Deactivated objects are ignored by raycasts, so the block cannot be counted again.
-            cilliderRaycastHit.transform.gameObject.SetActive(false);
-            EffectsManager.instance.BlockEffectPlay(cilliderRaycastHit.transform.position);
-            EffectsManager.instance.PlayAnimatorEffect(cilliderRaycastHit.transform.position);
+            colliderRaycastHit.transform.gameObject.SetActive(false);
+            EffectsManager.instance.BlockEffectPlay(colliderRaycastHit.transform.position);
+            EffectsManager.instance.PlayAnimatorEffect(colliderRaycastHit.transform.position);
             SoundManager.instance.SourcePlay("BrokenBricks");
             GameManager.instance.GameVictory();
         }

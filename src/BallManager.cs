@@ -48,21 +48,21 @@ public class BallManager : MonoBehaviour
 		// was caught; it is turned back on here before launch.
 		ball.GetComponent<TrailRenderer>().time = 1f;
 		ball.SetActive(true);
-		Rigidbody r2d = ball.GetComponent<Rigidbody>();
-		r2d.velocity = Vector3.left * ballSpeed;
+		Rigidbody ballRigidbody = ball.GetComponent<Rigidbody>();
+		ballRigidbody.velocity = Vector3.left * ballSpeed;
 	}
 	/// <summary>
 	/// 小球回收
 	/// </summary>
-	/// <param name="prefab"></param>
-	public void Restore(GameObject prefab) 
+	/// <param name="ball"></param>
+	public void Restore(GameObject ball) 
 	{
 		// The ball is queued first and then hidden and reset, so every queued ball is inactive
 		// with no trail and sits at the launch point.
-		PoolManager.instance.GetPool("Ball").Restore(prefab);
-		prefab.SetActive(false);
-		prefab.GetComponent<TrailRenderer>().time = 0;
-		prefab.transform.position = ballPosition.position;
+		PoolManager.instance.GetPool("Ball").Restore(ball);
+		ball.SetActive(false);
+		ball.GetComponent<TrailRenderer>().time = 0;
+		ball.transform.position = ballPosition.position;
 	}
 
 	/// <summary>

@@ -78,9 +78,9 @@ public class EventManager {
             return;
         }
 
-        object[] ths = new object[packArr.Length - 1];
-        System.Array.Copy(packArr, 1, ths, 0, ths.Length);
-        _eventDictionary[eventName].Invoke(ths);
+        object[] args = new object[packArr.Length - 1];
+        System.Array.Copy(packArr, 1, args, 0, args.Length);
+        _eventDictionary[eventName].Invoke(args);
     }
 
     public void Update() {

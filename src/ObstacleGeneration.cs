@@ -82,9 +82,9 @@ public class ObstacleGeneration : MonoBehaviour
             obstacle.GetChild(i).tag = "Model";
             obstacle.GetChild(i).GetComponent<MeshRenderer>().receiveShadows = false;
             obstacle.GetChild(i).GetComponent<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
-            MeshCollider MC = obstacle.GetChild(i).gameObject.AddComponent<MeshCollider>();
+            MeshCollider meshCollider = obstacle.GetChild(i).gameObject.AddComponent<MeshCollider>();
             // Marked convex so the mesh collider can touch other non-kinematic rigidbodies.
-            MC.convex = true;
+            meshCollider.convex = true;
         }
     }
 
@@ -103,8 +103,8 @@ public class ObstacleGeneration : MonoBehaviour
         MeshRenderer mr = trans.GetComponent<MeshRenderer>();
         mr.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         mr.receiveShadows = false;
-        MeshCollider MC =trans.gameObject.AddComponent<MeshCollider>();
-        MC.GetComponent<MeshCollider>().convex = true;
+        MeshCollider meshCollider =trans.gameObject.AddComponent<MeshCollider>();
+        meshCollider.GetComponent<MeshCollider>().convex = true;
     }
     /// <summary>
     /// Picks are drawn with replacement, so a block can be hit twice and fewer than number blocks
@@ -143,7 +143,7 @@ public class ObstacleGeneration : MonoBehaviour
     /// </summary>
     public void InitModelColor(int randomNum)
     {
-        string[] blokColor = colorTable[randomNum]["BlockColor"].Split('|');
+        string[] blockColor = colorTable[randomNum]["BlockColor"].Split('|');
         string[] baseColor = colorTable[randomNum]["BaseColor"].Split('|');
 
         // Resources.Load returns the shared material asset, so setting its colour recolours every
@@ -153,7 +153,7 @@ public class ObstacleGeneration : MonoBehaviour
 
         if (all != null)
         {
-            ChangeMaterialColor(all, blokColor, blockMaterial,"block");
+            ChangeMaterialColor(all, blockColor, blockMaterial,"block");
         }
         if (_base != null)
         {
@@ -166,7 +166,7 @@ public class ObstacleGeneration : MonoBehaviour
              ChangeMaterialColor(obstacle, baseColor, baseMaterial,null);
         }
     }
-    private void ChangeMaterialColor(Transform baseChild, string[] colorArray, Material childMaterial,string ParticleName)
+    private void ChangeMaterialColor(Transform baseChild, string[] colorArray, Material childMaterial,string particleName)
     {
         // float.Parse follows the current culture, so the table values must match its decimal
         // format.
@@ -179,9 +179,9 @@ public class ObstacleGeneration : MonoBehaviour
         {
             baseChild.GetChild(i).GetComponent<MeshRenderer>().material = childMaterial;
         }
-        if (ParticleName != null)
+        if (particleName != null)
         {
-            EffectsManager.instance.ChangeEffectsColor(ParticleName, color);
+            EffectsManager.instance.ChangeEffectsColor(particleName, color);
         }
     }
 }

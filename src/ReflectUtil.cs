@@ -3,10 +3,10 @@ using System.Collections.Generic;
 public static class ReflectUtil
 {
     /// <summary>
-    /// Fills the public fields of type from row _id; only int, float, bool and string fields are
+    /// Fills the public fields of target from row _id; only int, float, bool and string fields are
     /// set, others are skipped.
     /// </summary>
-    public static T Reflect<T>(T type, Dictionary<int, Dictionary<string, string>> saveData,int _id)
+    public static T Reflect<T>(T target, Dictionary<int, Dictionary<string, string>> saveData,int _id)
     {
         // With a value type T the SetValue calls change a boxed copy, so only reference types get
         // filled.
@@ -16,25 +16,25 @@ public static class ReflectUtil
             if (fieldInfo.FieldType == typeof(int))
             {
                 // Each field name must exist as a key in the row, or the lookup throws.
-                fieldInfo.SetValue(type, int.Parse(saveData[_id][fieldInfo.Name]));
+                fieldInfo.SetValue(target, int.Parse(saveData[_id][fieldInfo.Name]));
             }
             else if (fieldInfo.FieldType == typeof(float))
             {
-                fieldInfo.SetValue(type, float.Parse(saveData[_id][fieldInfo.Name]));
+                fieldInfo.SetValue(target, float.Parse(saveData[_id][fieldInfo.Name]));
             }
             else if (fieldInfo.FieldType == typeof(bool))
             {
-                fieldInfo.SetValue(type, bool.Parse(saveData[_id][fieldInfo.Name]));
+                fieldInfo.SetValue(target, bool.Parse(saveData[_id][fieldInfo.Name]));
             }
             else if (fieldInfo.FieldType == typeof(string))
             {
-                fieldInfo.SetValue(type, saveData[_id][fieldInfo.Name]);
+                fieldInfo.SetValue(target, saveData[_id][fieldInfo.Name]);
             }
         }
-        return type;
+        return target;
     }
 
-    public static Dictionary<string, string> ReadSaveData<T>(T objects)
+    public static Dictionary<string, string> ReadSaveData<T>(T target)
     {
         Dictionary<string, string> myData = new Dictionary<string, string>();
         System.Reflection.FieldInfo[] typeFieldInfo = typeof(T).GetFields();
@@ -42,7 +42,7 @@ public static class ReflectUtil
         {
             // ToString on a null field value throws; bools come out as "True"/"False", which
             // bool.Parse reads back.
-            myData.Add(typeFieldInfo[i].Name, typeFieldInfo[i].GetValue(objects).ToString());
+            myData.Add(typeFieldInfo[i].Name, typeFieldInfo[i].GetValue(target).ToString());
         }
         return myData;
     }

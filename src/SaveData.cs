@@ -78,9 +78,9 @@ public class SaveData : MonoBehaviour
         return File.Exists(fileName);
     }
 
-    bool IsDirectoryExists(string fileNme)
+    bool IsDirectoryExists(string path)
     {
-        return Directory.Exists(fileNme);
+        return Directory.Exists(path);
     }
 
     void CreateFile(string fileName)
@@ -92,22 +92,22 @@ public class SaveData : MonoBehaviour
         File.Create(fileName).Close();
     }
 
-    void CreateDirectory(string fileName)
+    void CreateDirectory(string path)
     {
-        if (IsDirectoryExists(fileName))
+        if (IsDirectoryExists(path))
         {
             return;
         }
-        Directory.CreateDirectory(fileName);
+        Directory.CreateDirectory(path);
     }
 
     void SetData(string path, Player _player)
     {
         string json = JsonConvert.SerializeObject(_player);
         // CreateText truncates, so the whole save is rewritten each time.
-        StreamWriter sr = File.CreateText(path);
-        sr.Write(json);
-        sr.Close();
+        StreamWriter sw = File.CreateText(path);
+        sw.Write(json);
+        sw.Close();
     }
     Player GetData(string path)
     {

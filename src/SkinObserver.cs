@@ -26,10 +26,10 @@ public class SkinObserver : Observer
         if (ballTableData["UnlockType"] == type)
         {
             // The save must already have a BallSkin entry for this ID, or the lookup throws.
-            Dictionary<string, string> SkinData = SaveData._instance.player.BallSkin[int.Parse(ballTableData["ID"])];
-            if (SkinData["whetherUnlock"] == "False")
+            Dictionary<string, string> skinData = SaveData._instance.player.BallSkin[int.Parse(ballTableData["ID"])];
+            if (skinData["whetherUnlock"] == "False")
             {
-                UnlockProgress(type, SkinData);
+                UnlockProgress(type, skinData);
             }
 
         }
