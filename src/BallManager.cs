@@ -22,7 +22,7 @@ public class BallManager : MonoBehaviour
 	}
 	private void Start() 
 	{
-		PoolManager poolManager = new PoolManager();
+		new PoolManager();
 		// Looked up before the pool exists; its Image column picks the starting skin once the pool
 		// is filled below.
 		Dictionary<string, string> ballInfo = GameData.getRecord("Ball", SaveData._instance.player.CurrentUseBall.ToString());

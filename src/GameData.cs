@@ -26,8 +26,7 @@ public class GameData
 		{
 			string dbPath = "data source =" + GetDBPathByPlatform(dbName);
 			db = new Sqlite();
-			string error = db.OpenDB(dbPath);
-			openError = error;
+			openError = db.OpenDB(dbPath);
 		}
 		return openError;
 	}

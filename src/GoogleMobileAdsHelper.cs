@@ -131,8 +131,7 @@ public class GoogleMobileAdsHelper : MonoBehaviour {
     }
 
     private AdRequest CreateAdRequest() {
-        AdRequest request = new AdRequest.Builder().Build();
-        return request;
+        return new AdRequest.Builder().Build();
     }
 
     /// <summary>

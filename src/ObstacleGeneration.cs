@@ -104,7 +104,7 @@ public class ObstacleGeneration : MonoBehaviour
         mr.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         mr.receiveShadows = false;
         MeshCollider meshCollider =trans.gameObject.AddComponent<MeshCollider>();
-        meshCollider.GetComponent<MeshCollider>().convex = true;
+        meshCollider.convex = true;
     }
     /// <summary>
     /// Picks are drawn with replacement, so a block can be hit twice and fewer than number blocks

@@ -49,12 +49,11 @@ public class SkinAchievement
 
     public void InitSkinAchievement()
     {
-        // Each observer registers itself in its constructor, so the local variable needs no other
-        // use.
+        // Each observer registers itself in its constructor, so nothing else keeps it here.
         List<Dictionary<string, string>> ballData = GameData.getRecords("Ball", null);
         for(int i = 0; i < ballData.Count; i++)
         {
-            SkinObserver observer = new SkinObserver(ballData[i]["UnlockType"], ballData[i]["ID"]);
+            new SkinObserver(ballData[i]["UnlockType"], ballData[i]["ID"]);
         }
     }
 }

@@ -77,9 +77,7 @@ public class SkinObserver : Observer
     }
     private string AddProgress(string data)
     {
-        int Lenght = 0;
-        Lenght = int.Parse(data) + 1;
-        return Lenght.ToString();
+        return (int.Parse(data) + 1).ToString();
     }
     private void HighScoreProgress(Dictionary<string, string> data)
     {

@@ -19,7 +19,7 @@ public static class Universal
 		// Takes 0–255 components and scales them to Unity's 0–1 range, e.g. {255, 128, 0, 255}
 		// gives (1, 0.502, 0, 1). Needs at least four elements or it throws
 		// IndexOutOfRangeException, and values are not clamped.
-		return new Color((float)ColorRGBA[0]/255, (float)ColorRGBA[1]/255, (float)ColorRGBA[2]/255, (float)ColorRGBA[3]/255);
+		return new Color(ColorRGBA[0]/255, ColorRGBA[1]/255, ColorRGBA[2]/255, ColorRGBA[3]/255);
 	}
 
 	/// <summary>
