@@ -40,23 +40,23 @@ public class GoogleMobileAdsHelper : MonoBehaviour {
             // Android picks one of two ID sets depending on Universal.IsOldInstall. iOS has a
             // single set. Other platforms keep the IDs declared above.
             if (PlatformConfig.IsAndroid()) {
-                appID = "YOUR_ANDROID_APP_ID"; //1
+                appID = "YOUR_ANDROID_APP_ID";
                 if (Universal.IsOldInstall()) {
-                    bannerID = "YOUR_ANDROID_OLD_BANNER_ID"; //1
-                    interstitialID = "YOUR_ANDROID_OLD_INTERSTITIAL_ID"; //1
-                    videoID = "YOUR_ANDROID_OLD_VIDEO_ID"; //1
+                    bannerID = "YOUR_ANDROID_OLD_BANNER_ID";
+                    interstitialID = "YOUR_ANDROID_OLD_INTERSTITIAL_ID";
+                    videoID = "YOUR_ANDROID_OLD_VIDEO_ID";
                 }
                 else {
-                    bannerID = "YOUR_ANDROID_BANNER_ID"; //1
-                    interstitialID = "YOUR_ANDROID_INTERSTITIAL_ID"; //1
-                    videoID = "YOUR_ANDROID_VIDEO_ID"; //1
+                    bannerID = "YOUR_ANDROID_BANNER_ID";
+                    interstitialID = "YOUR_ANDROID_INTERSTITIAL_ID";
+                    videoID = "YOUR_ANDROID_VIDEO_ID";
                 }
             }
             else if (PlatformConfig.IsIOS()) {
-                appID = "YOUR_IOS_APP_ID";      //2
-                bannerID = "YOUR_IOS_BANNER_ID";    //2
-                interstitialID = "YOUR_IOS_INTERSTITIAL_ID";  //2
-                videoID = "YOUR_IOS_VIDEO_ID"; //2
+                appID = "YOUR_IOS_APP_ID";
+                bannerID = "YOUR_IOS_BANNER_ID";
+                interstitialID = "YOUR_IOS_INTERSTITIAL_ID";
+                videoID = "YOUR_IOS_VIDEO_ID";
             }
         Debug.Log("AppID: " + appID);
         Debug.Log("bannerID: " + bannerID);
