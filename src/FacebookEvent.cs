@@ -171,7 +171,7 @@ public class FacebookEvent : MonoBehaviour
     {
         // Only the continue screen depends on a rewarded video; every other event reports
         // interstitial readiness.
-        if (eventName == "GameContinue")
+        if (eventName == FacebookEventConfig.GAMECONTINUE)
         {
             SdkManager.instance.AddMessage(eventName, "IsAds", AdsManager.instance.IsVideoReady().ToString());
         }
@@ -186,7 +186,7 @@ public class FacebookEvent : MonoBehaviour
     /// </summary>
     public void LevelStatistic(string isVictory)
     {
-        string eventName = "LevelStatistic";
+        string eventName = FacebookEventConfig.LEVELSTATISTIC;
         UserState(eventName);
         SdkManager.instance.AddMessage(eventName, "LevelID", GameManager.instance.Level);
         SdkManager.instance.AddMessage(eventName, "LevelVictory", isVictory);
@@ -199,57 +199,57 @@ public class FacebookEvent : MonoBehaviour
     /// </summary>
     public void ContinueButton()
     {
-        SdkManager.instance.SendMessages("ContinueButton");
+        SdkManager.instance.SendMessages(FacebookEventConfig.CONTINUEBUTTON);
     }
     /// <summary>
     /// 点击商店按钮
     /// </summary>
     public void ShopButton()
     {
-        SdkManager.instance.SendMessages("ShopButton");
+        SdkManager.instance.SendMessages(FacebookEventConfig.SHOPBUTTON);
     }
     /// <summary>
     /// 使用皮肤
     /// </summary>
     public void SkinUse(string id)
     {
-        SdkManager.instance.AddMessage("SkinUse", "ChangeSkin", id);
-        SdkManager.instance.SendMessages("SkinUse");
+        SdkManager.instance.AddMessage(FacebookEventConfig.SKINUSE, "ChangeSkin", id);
+        SdkManager.instance.SendMessages(FacebookEventConfig.SKINUSE);
     }
     /// <summary>
     /// 去广告购买点击数
     /// </summary>
     public void NoAds()
     {
-        SdkManager.instance.SendMessages("NoAds");
+        SdkManager.instance.SendMessages(FacebookEventConfig.NOADS);
     }
     /// <summary>
     /// 点击Start按钮事件
     /// </summary>
     public void ClickStart()
     {
-        SdkManager.instance.SendMessages("ClickStart");
+        SdkManager.instance.SendMessages(FacebookEventConfig.CLICKSTART);
     }
     /// <summary>
     /// 点击重来按钮事件
     /// </summary>
     public void ClickRestart()
     {
-        SdkManager.instance.SendMessages("ClickRestart");
+        SdkManager.instance.SendMessages(FacebookEventConfig.CLICKRESTART);
     }
     /// <summary>
     /// 红点提示统计
     /// </summary>
     public void SkinRedButtonShow()
     {
-        SdkManager.instance.SendMessages("Skin_RedButton_Show");
+        SdkManager.instance.SendMessages(FacebookEventConfig.SKIN_REDBUTTON_SHOW);
     }
     /// <summary>
     /// 页面跳转冷知识
     /// </summary>
     public void ClickNoThanks()
     {
-        SdkManager.instance.SendMessages("ClickNoThanks");
+        SdkManager.instance.SendMessages(FacebookEventConfig.CLICKNOTHANKS);
     }
     /// <summary>
     /// 右上角广告按钮显示统计
@@ -269,8 +269,8 @@ public class FacebookEvent : MonoBehaviour
     /// </summary>
     public void GameBack()
     {
-        SdkManager.instance.AddMessage("GameBack", "LevelID", GameManager.instance.Level);
-        SdkManager.instance.SendMessages("GameBack", 0f);
+        SdkManager.instance.AddMessage(FacebookEventConfig.GAMEBACK, "LevelID", GameManager.instance.Level);
+        SdkManager.instance.SendMessages(FacebookEventConfig.GAMEBACK, 0f);
     }
     /// <summary>
     /// 新玩家广告播放
@@ -279,11 +279,11 @@ public class FacebookEvent : MonoBehaviour
     {
         if (!Universal.IsOldInstall())
         {
-            SdkManager.instance.SendMessages("new_video_Start");
+            SdkManager.instance.SendMessages(FacebookEventConfig.NEW_USER_VIDEO_START);
         }
         else
         {
-            SdkManager.instance.SendMessages("old_video_Start");
+            SdkManager.instance.SendMessages(FacebookEventConfig.OLD_USER_VIDEO_START);
         }
     }
     /// <summary>
@@ -293,11 +293,11 @@ public class FacebookEvent : MonoBehaviour
     {
         if (!Universal.IsOldInstall())
         {
-            SdkManager.instance.SendMessages("new_video_end");
+            SdkManager.instance.SendMessages(FacebookEventConfig.NEW_USER_VIDEO_END);
         }
         else
         {
-            SdkManager.instance.SendMessages("old_video_end");
+            SdkManager.instance.SendMessages(FacebookEventConfig.OLD_USER_VIDEO_END);
         }
     }
     /// <summary>
@@ -307,13 +307,13 @@ public class FacebookEvent : MonoBehaviour
     {
         if (!Universal.IsOldInstall())
         {
-            SdkManager.instance.AddMessage("new_interstitial", "network", Universal.IsNetwork().ToString());
-            SdkManager.instance.SendMessages("new_interstitial", 0f);
+            SdkManager.instance.AddMessage(FacebookEventConfig.NEW_USER_INTERSTITIAL, "network", Universal.IsNetwork().ToString());
+            SdkManager.instance.SendMessages(FacebookEventConfig.NEW_USER_INTERSTITIAL, 0f);
         }
         else
         {
-            SdkManager.instance.AddMessage("old_interstitial", "network", Universal.IsNetwork().ToString());
-            SdkManager.instance.SendMessages("old_interstitial", 0f);
+            SdkManager.instance.AddMessage(FacebookEventConfig.OLD_USER_INTERSTITIAL, "network", Universal.IsNetwork().ToString());
+            SdkManager.instance.SendMessages(FacebookEventConfig.OLD_USER_INTERSTITIAL, 0f);
         }
     }
 
@@ -324,7 +324,7 @@ public class FacebookEvent : MonoBehaviour
     public void GameNetwork()
     {
 
-        SdkManager.instance.AddMessage("network", "network", Universal.IsNetwork().ToString());
-        SdkManager.instance.SendMessages("network", 0f);
+        SdkManager.instance.AddMessage(FacebookEventConfig.NETWORK, "network", Universal.IsNetwork().ToString());
+        SdkManager.instance.SendMessages(FacebookEventConfig.NETWORK, 0f);
     }
 }

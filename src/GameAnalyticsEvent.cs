@@ -21,56 +21,56 @@ public class GameAnalyticsEvent : MonoBehaviour
     /// </summary>
     public void ContinueEvent()
     {
-        GameAnalyticsHelper.instance.DesignEvent("ContinueButton");
+        GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.CONTINUEBUTTON);
     }
     /// <summary>
     /// 点击商店按钮
     /// </summary>
     public void ShopButtonEvent()
     {
-        GameAnalyticsHelper.instance.DesignEvent("ShopButton");
+        GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.SHOPBUTTON);
     }
     /// <summary>
     /// 使用皮肤时间
     /// </summary>
     public void SkinUseEvent()
     {
-        GameAnalyticsHelper.instance.DesignEvent("SkinUse");
+        GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.SKINUSE);
     }
     /// <summary>
     /// 去广告点击事件
     /// </summary>
     public void NoAdsEvent()
     {
-        GameAnalyticsHelper.instance.DesignEvent("NoAds");
+        GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.NOADS);
     }
     /// <summary>
     /// 点击Start按钮事件
     /// </summary>
     public void ClickStartEvent()
     {
-        GameAnalyticsHelper.instance.DesignEvent("ClickStart");
+        GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.CLICKSTART);
     }
     /// <summary>
     /// 点击重新按钮事件
     /// </summary>
     public void ClickRestartEvent()
     {
-        GameAnalyticsHelper.instance.DesignEvent("ClickRestart");
+        GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.CLICKRESTART);
     }
     /// <summary>
     /// 红点提示统计
     /// </summary>
     public void Skin_RedButton_Show_Event()
     {
-        GameAnalyticsHelper.instance.DesignEvent("Skin_RedButton_Show");
+        GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.SKIN_REDBUTTON_SHOW);
     }
     /// <summary>
     /// 页面跳转冷知识
     /// </summary>
     public void ClickNoThanksEvent()
     {
-        GameAnalyticsHelper.instance.DesignEvent("ClickNoThanks");
+        GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.CLICKNOTHANKS);
     }
     /// <summary>
     /// 新玩家广告播放
@@ -79,11 +79,11 @@ public class GameAnalyticsEvent : MonoBehaviour
     {
         if (!Universal.IsOldInstall())
         {
-            GameAnalyticsHelper.instance.DesignEvent("new_video_Start");
+            GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.NEW_USER_VIDEO_START);
         }
         else
         {
-            GameAnalyticsHelper.instance.DesignEvent("old_video_Start");
+            GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.OLD_USER_VIDEO_START);
         }
     }
     /// <summary>
@@ -93,11 +93,11 @@ public class GameAnalyticsEvent : MonoBehaviour
     {
         if (!Universal.IsOldInstall())
         {
-            GameAnalyticsHelper.instance.DesignEvent("new_video_end");
+            GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.NEW_USER_VIDEO_END);
         }
         else
         {
-            GameAnalyticsHelper.instance.DesignEvent("old_video_end");
+            GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.OLD_USER_VIDEO_END);
         }
     }
     /// <summary>
@@ -111,22 +111,22 @@ public class GameAnalyticsEvent : MonoBehaviour
         {
             if (Universal.IsNetwork())
             {
-                GameAnalyticsHelper.instance.DesignEvent("new_interstitial", 1);
+                GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.NEW_USER_INTERSTITIAL, 1);
             }
             else
             {
-                GameAnalyticsHelper.instance.DesignEvent("new_interstitial", 0);
+                GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.NEW_USER_INTERSTITIAL, 0);
             }
         }
         else
         {
             if (Universal.IsNetwork())
             {
-                GameAnalyticsHelper.instance.DesignEvent("old_interstitial", 1);
+                GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.OLD_USER_INTERSTITIAL, 1);
             }
             else
             {
-                GameAnalyticsHelper.instance.DesignEvent("old_interstitial", 0);
+                GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.OLD_USER_INTERSTITIAL, 0);
             }
         }
     }
@@ -138,11 +138,11 @@ public class GameAnalyticsEvent : MonoBehaviour
     {
         if (Universal.IsNetwork())
         {
-            GameAnalyticsHelper.instance.DesignEvent("network", 1);
+            GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.NETWORK, 1);
         }
         else
         {
-            GameAnalyticsHelper.instance.DesignEvent("network", 0);
+            GameAnalyticsHelper.instance.DesignEvent(GameAnalyticsConfig.NETWORK, 0);
         }
     }
 

@@ -43,7 +43,7 @@ public class GameManager : MonoBehaviour
             firstStart = false;
             // A second call would register every skin observer again.
             SkinAchievement.GetInstance().InitSkinAchievement();
-            SkinAchievement.GetInstance().SendMsg("Continuous Login");
+            SkinAchievement.GetInstance().SendMsg(SkinUnlockType.CONTINUOUSLOGIN);
             FacebookEvent.instance.GameNetwork();
             GameAnalyticsEvent.instance.GameNetwork();
         }
@@ -65,7 +65,7 @@ public class GameManager : MonoBehaviour
         GameStart = true;
         levelRunning = true;
         UIHandler.instance.ResetUI();
-        SkinAchievement.GetInstance().SendMsg("Start Game");
+        SkinAchievement.GetInstance().SendMsg(SkinUnlockType.STARTGAME);
     }
 
     void StartLevelTimer()
@@ -77,7 +77,7 @@ public class GameManager : MonoBehaviour
     public void AddDestroyObstaclesNumber()
     {
         DestroyObstaclesNumber++;
-        SkinAchievement.GetInstance().SendMsg("Break Blocks");
+        SkinAchievement.GetInstance().SendMsg(SkinUnlockType.BREAKBLOCKS);
     }
 
     public void AddScore()
@@ -117,7 +117,7 @@ public class GameManager : MonoBehaviour
         {
             player.HighScore = Score;
             SaveData._instance._SetData();
-            SkinAchievement.GetInstance().SendMsg("High Score");
+            SkinAchievement.GetInstance().SendMsg(SkinUnlockType.HIGHSCORE);
         }
         return player.HighScore;
     }

@@ -41,22 +41,22 @@ public class SkinObserver : Observer
     {
         switch (type)
         {
-            case "Break Blocks":
+            case SkinUnlockType.BREAKBLOCKS:
                 BreakBlocksProgress(skinData);
                 break;
-            case "High Score":
+            case SkinUnlockType.HIGHSCORE:
                 HighScoreProgress(skinData);
                 break;
-            case "Start Game":
+            case SkinUnlockType.STARTGAME:
                 StartGameProgress(skinData);
                 break;
-            case "Continue":
+            case SkinUnlockType.CONTINUE:
                 ContinueProgress(skinData);
                 break;
-            case "Continuous Login":
+            case SkinUnlockType.CONTINUOUSLOGIN:
                 ContinuousLoginJudgment(skinData);
                 break;
-            case "No Ads":
+            case SkinUnlockType.NOADS:
                 NoAdsProgress(skinData);
                 break;
             default:break;

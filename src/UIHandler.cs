@@ -275,7 +275,7 @@ public class UIHandler : MonoBehaviour
         DOTween.Sequence().AppendInterval(0.5f).AppendCallback(() =>
         {
             // facebook
-            FacebookEvent.instance.Interface("GameContinue");
+            FacebookEvent.instance.Interface(FacebookEventConfig.GAMECONTINUE);
             UpdateAdsButtonDisplay(_continue.GetChild(1));
             // 开始5秒倒计时
             gameOver.gameObject.SetActive(true);
@@ -303,7 +303,7 @@ public class UIHandler : MonoBehaviour
             _continue.gameObject.SetActive(false);
             // 结算界面
             ShowSettlementPanel();
-            FacebookEvent.instance.Interface("TimeOver");
+            FacebookEvent.instance.Interface(FacebookEventConfig.TIMEOVER);
         });
 
     }
@@ -518,7 +518,7 @@ public class UIHandler : MonoBehaviour
         skinBG.gameObject.SetActive(true);
         WhetherNewBallUnlock();
         FacebookEvent.instance.ShopButton();
-        FacebookEvent.instance.Interface("GameShop");
+        FacebookEvent.instance.Interface(FacebookEventConfig.GAMESHOP);
         GameAnalyticsEvent.instance.ShopButtonEvent();
     }
 
@@ -590,7 +590,7 @@ public class UIHandler : MonoBehaviour
     {
         // 取消积攒效果
         EffectsManager.instance.DirtyMarkEffects(false, Vector3.zero);
-        SkinAchievement.GetInstance().SendMsg("Continue");
+        SkinAchievement.GetInstance().SendMsg(SkinUnlockType.CONTINUE);
         GameManager.instance.Play();
         GameOverPanelReset();
         pause.gameObject.SetActive(true);
@@ -604,7 +604,7 @@ public class UIHandler : MonoBehaviour
     // 结算界面
     void ShowSettlementPanel()
     {
-        FacebookEvent.instance.Interface("GameOver");
+        FacebookEvent.instance.Interface(FacebookEventConfig.GAMEOVER);
         // Reaching settlement counts as a skipped ad opportunity for AdsManager's pacing.
         AdsManager.instance.AddSkippedTimes();
         gameOver.gameObject.SetActive(false);
@@ -628,7 +628,7 @@ public class UIHandler : MonoBehaviour
         // 取消积攒效果
         EffectsManager.instance.DirtyMarkEffects(false, Vector3.zero);
         GameManager.instance.GameOver();
-        FacebookEvent.instance.Interface("ClickRestart");
+        FacebookEvent.instance.Interface(FacebookEventConfig.CLICKRESTART);
         GameAnalyticsEvent.instance.ClickRestartEvent();
         settlement.gameObject.SetActive(false);
         gameVictoryPanel.gameObject.SetActive(false);
@@ -649,7 +649,7 @@ public class UIHandler : MonoBehaviour
     // 退出
     void Exit(Transform item)
     {
-        FacebookEvent.instance.Interface("ClickRestart");
+        FacebookEvent.instance.Interface(FacebookEventConfig.CLICKRESTART);
         GameAnalyticsEvent.instance.ClickRestartEvent();
         item.gameObject.SetActive(false);
         WhetherNewBallUnlock();
@@ -973,18 +973,18 @@ public class UIHandler : MonoBehaviour
     {
         EventManager.Instance();
         // Register is called on each OnEnable, so handlers may be registered more than once.
-        EventManager.Instance().Register("Award", RemoveAdsReward);
-        EventManager.Instance().Register("OpenLoadingAds", OpenLoadingAds);
-        EventManager.Instance().Register("CloseLoadingAds", CloseLoadingAds);
-        EventManager.Instance().Register("OpenMessageUnderframe", OpenMessageUnderframe);
-        EventManager.Instance().Register("RemoveAdsEnableFalse", RemoveAdsEnableFalse);
-        EventManager.Instance().Register("GameOver", GameOver);
+        EventManager.Instance().Register(EventName.AWARD, RemoveAdsReward);
+        EventManager.Instance().Register(EventName.OPENLOADINGADS, OpenLoadingAds);
+        EventManager.Instance().Register(EventName.CLOSELOADINGADS, CloseLoadingAds);
+        EventManager.Instance().Register(EventName.OPENMESSAGEUNDERFRAME, OpenMessageUnderframe);
+        EventManager.Instance().Register(EventName.RemoveAdsEnableFalse, RemoveAdsEnableFalse);
+        EventManager.Instance().Register(EventName.GAMEOVER, GameOver);
     }
 
     // 移除广告奖励
     void RemoveAdsReward(params object[] objects)
     {
-        SkinAchievement.GetInstance().SendMsg("No Ads");
+        SkinAchievement.GetInstance().SendMsg(SkinUnlockType.NOADS);
         WhetherNewBallUnlock();
     }
 
