@@ -133,7 +133,7 @@ public class GameData
 			for (int i = 0; i < cache[tableName].Count; i++)
 			{
 				Dictionary<string, string> record = cache[tableName][i];
-				bool isRetKey = true;
+				bool isMatch = true;
 				// Conditions come in key and value pairs, so an odd length throws on conditions[j
 				// + 1], and a key that is not a column throws on record[key].
 				for (int j = 0; j < conditions.Length; j += 2)
@@ -142,11 +142,11 @@ public class GameData
 					string value = conditions[j + 1];
 					if (record[key] != value)
 					{
-						isRetKey = false;
+						isMatch = false;
 						break;
 					}
 				}
-				if (isRetKey) 
+				if (isMatch) 
 				{
 					ret.Add(record);
 				}

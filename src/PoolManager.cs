@@ -54,14 +54,14 @@ public class ObjectPool : UnityEngine.Object
         return currentObj;
     }
 
-    public void Restore(GameObject Object)
+    public void Restore(GameObject item)
     {
         if (onRelease != null)
         {
             onRelease();
         }
         // Queue容器中放入对象
-        objectQueue.Enqueue(Object);
+        objectQueue.Enqueue(item);
     }
 
     public Queue<GameObject> ReturnObjectQueue()

@@ -26,7 +26,7 @@ public class UIHandler : MonoBehaviour
     Transform gameVictory;
     Transform gameVictorySkinHint;
     Button nextLevel;
-    Transform loadingRemoveAbs;
+    Transform loadingRemoveAds;
     Transform prompt;
     Transform ballSkin;
     Transform skinDescription;
@@ -116,7 +116,7 @@ public class UIHandler : MonoBehaviour
         noThanksText = gameOver.Find("NoThanks/NoThanksText").GetComponent<Text>();
         slogan = gameOver.Find("Slogan").GetComponent<Text>();
         viceSlogan = gameOver.Find("ViceSlogan").GetComponent<Text>();
-        loadingRemoveAbs = transform.Find("LoadingRemoveAbs");
+        loadingRemoveAds = transform.Find("LoadingRemoveAbs");
 
         prompt = transform.Find("Prompt");
 
@@ -991,7 +991,7 @@ public class UIHandler : MonoBehaviour
     // 开启广告
     void OpenLoadingAds(params object[] objects)
     {
-        loadingRemoveAbs.gameObject.SetActive(true);
+        loadingRemoveAds.gameObject.SetActive(true);
         isRotate = true;
         // Pausing all tweens freezes UI animations while the loading overlay is up.
         // CloseLoadingAds resumes them all.
@@ -1001,7 +1001,7 @@ public class UIHandler : MonoBehaviour
     // 关闭广告
     void CloseLoadingAds(params object[] objects)
     {
-        loadingRemoveAbs.gameObject.SetActive(false);
+        loadingRemoveAds.gameObject.SetActive(false);
         isRotate = false;
         DOTween.PlayAll();
     }
@@ -1086,7 +1086,7 @@ public class UIHandler : MonoBehaviour
         if (isRotate)
         {
             // Spins 3 degrees per frame, so the speed depends on frame rate.
-            loadingRemoveAbs.GetChild(0).Rotate(Vector3.back * 3);
+            loadingRemoveAds.GetChild(0).Rotate(Vector3.back * 3);
         }
     }
 }
